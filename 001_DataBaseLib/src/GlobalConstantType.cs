@@ -1,0 +1,6 @@
+namespace DataBaseLib
+{
+    public enum GlobalConstantType
+    {
+    }
+}

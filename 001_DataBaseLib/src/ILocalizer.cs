@@ -1,0 +1,7 @@
+namespace DataBaseLib
+{
+    public interface ILocalizer
+    {
+        string GetLocalizedText(LocalizedTextType type);
+    }
+}
