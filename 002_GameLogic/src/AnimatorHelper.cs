@@ -1,5 +1,4 @@
 using DataBaseLib;
-using GameData;
 using UnityEngine;
 using Utils;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using DataBaseLib;
-using NetLoggerLib;
 using Utils;
 
 namespace GameLogic

@@ -1,4 +1,5 @@
 using DataBaseLib;
+using Utils;
 
 namespace GameLogic
 {

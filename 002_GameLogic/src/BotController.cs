@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataBaseLib;
-using NetLoggerLib;
 using Utils;
 using CompareHelper = Utils.CompareHelper;
 using Helper = Utils.Helper;

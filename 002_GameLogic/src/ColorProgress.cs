@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DataBaseLib;
+using Utils;
 
 namespace GameLogic
 {

@@ -1,5 +1,6 @@
 using DataBaseLib;
 using UnityEngine;
+using Utils;
 
 namespace GameLogic
 {

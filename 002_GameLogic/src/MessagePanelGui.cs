@@ -2,6 +2,7 @@ using System;
 using DataBaseLib;
 using UnityEngine;
 using UnityEngine.Events;
+using Utils;
 
 namespace GameLogic
 {

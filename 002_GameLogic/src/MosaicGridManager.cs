@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Utils;
 using DataBaseLib;
-using AssemblyCSharp;
 
 namespace GameLogic
 {

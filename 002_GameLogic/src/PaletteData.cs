@@ -1,6 +1,7 @@
 using DataBaseLib;
 using System.IO;
 using UnityEngine;
+using Utils;
 
 namespace GameLogic
 {

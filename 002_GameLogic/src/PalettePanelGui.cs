@@ -2,6 +2,7 @@ using DataBaseLib;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Utils;
 
 
 namespace GameLogic

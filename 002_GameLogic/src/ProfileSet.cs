@@ -1,3 +1,5 @@
+using Utils;
+
 namespace GameLogic
 {
     public class ProfileSet : SetInfo1<ProfileSet>

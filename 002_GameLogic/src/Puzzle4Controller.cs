@@ -1,8 +1,8 @@
 using System;
 using DataBaseLib;
-using GameUtils;
 using UnityEngine;
 using Utils;
+using Random = System.Random;
 
 
 namespace GameLogic

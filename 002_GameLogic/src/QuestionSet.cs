@@ -1,3 +1,5 @@
+using Utils;
+
 namespace GameLogic
 {
     public class QuestionSet : SetInfo1<QuestionSet>

@@ -1,3 +1,5 @@
+using Utils;
+
 namespace GameLogic
 {
     /// <summary>

@@ -1,3 +1,5 @@
+using Utils;
+
 namespace GameLogic
 {
     public class StoreSlotSet : SetInfo1<StoreSlotSet>

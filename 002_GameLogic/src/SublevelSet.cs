@@ -1,3 +1,5 @@
+using Utils;
+
 namespace GameLogic
 {
     public class SublevelSet : SetInfo1<SublevelSet>

@@ -36,7 +36,7 @@ namespace Utils {
 		/// All three axes get the same speed, easing function and skip flag, so they start and
 		/// finish together.
 		/// </summary>
-		public void MoveWithConstTime(Vector3 position, float speed, Func<float, float> func, bool skipProcess) {
+		public void MoveWithConstTime(Vector3 position, float speed, Func<float, float> func, bool skipProcess = false) {
 			PositionX.MoveToWithConstTime(position.x, speed, func, skipProcess);
 			PositionY.MoveToWithConstTime(position.y, speed, func, skipProcess);
 			PositionZ.MoveToWithConstTime(position.z, speed, func, skipProcess);
