@@ -13,6 +13,10 @@ namespace Utils {
 			Text = text;
 		}
 
+		public string ReadString() {
+			return ReadToken();
+		}
+
 		/// <summary>
 		/// Reads the next token and throws unless it is exactly expected.
 		/// </summary>
