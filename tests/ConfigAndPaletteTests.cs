@@ -56,6 +56,9 @@ namespace Tests
             var reloaded = new PaletteData(loader, "palette.txt");
             Assert.Equal(new Color(0.25f, 0.5f, 0.75f), reloaded.GetColor(new Index1<PaletteSlot>(15)));
             Assert.Equal(new Color(0.9f, 0.1f, 0.1f), reloaded.GetColor(new Index1<PaletteSlot>(2)));
+
+            File.WriteAllText(folder + "short.txt", "paletteSlot0 1 1 1\npaletteSlot2 0 0 0\n");
+            Assert.Contains("\"paletteSlot1\"", Assert.Throws<Exception>(() => new PaletteData(loader, "short.txt")).Message);
         }
     }
 }

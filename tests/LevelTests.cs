@@ -125,12 +125,32 @@ namespace Tests
                 Play(levelProgress, cell.Row, cell.Column, heart.Get(cell).Value, ClickMode.SetColor);
             }
             Assert.True(topRow.Completed);
+            Assert.True(levelProgress.ColorProgressList.Get(Color(0)).CellDot.Get(Cell(0, 6)));
             Assert.True(levelProgress.Completed);
 
             levelProgress.Restart();
             Assert.False(levelProgress.Completed);
             Assert.True(levelProgress.IsUnknown(Cell(0, 1), Color(0)));
             Assert.False(topRow.GroupProgressList[0].Completed);
+        }
+
+        [Fact]
+        public void DotOnAColouredCellIsAMistakeOutsideExpertMode()
+        {
+            var heart = LoadShipped().Get(Number(1, 1)).LevelData;
+
+            foreach (var gameplayMode in new[] { GameplayMode.Normal, GameplayMode.Expert })
+            {
+                var profile = new CountingProfileManager();
+                var levelProgress = new LevelProgress(heart, Number(1, 1), new Dictionary<BonusType, BonusLevelType>(), true, gameplayMode, profile, null);
+
+                Play(levelProgress, 0, 1, 0, ClickMode.SetDot);
+
+                var expert = gameplayMode == GameplayMode.Expert;
+                Assert.True(levelProgress.ColorProgressList.Get(Color(0)).CellDot.Get(Cell(0, 1)));
+                Assert.Equal(!expert, levelProgress.ColorProgressList.Get(Color(0)).CellMistake.Get(Cell(0, 1)));
+                Assert.Equal(expert ? 0 : 1, profile.Mistakes);
+            }
         }
 
         [Fact]

@@ -21,6 +21,7 @@ namespace Tests
             "<localization>" +
             "<text id=\"1\" name=\"Ok\" type=\"73\"><en_bigfish text=\"Fine\" /><ru_bigfish text=\"Хорошо\" /></text>" +
             "<text id=\"7\" name=\"Close\" type=\"6\" status=\"changed\"><en_bigfish text=\"Shut\" /></text>" +
+            "<text id=\"8\" name=\"Store\" type=\"82\" status=\"New\"><en_ios text=\"Shop\" /></text>" +
             "</localization>";
 
         [Fact]
@@ -31,7 +32,7 @@ namespace Tests
 
             var dataBase = LocalizationHelper.LoadDataBase("", new SystemResourceLoader(folder));
 
-            Assert.Equal(new[] { 1, 7 }, dataBase.LocalizedTextTable.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { 1, 7, 8 }, dataBase.LocalizedTextTable.Keys.OrderBy(k => k));
             Assert.Equal("Fine", dataBase.GetLocalizedText(LocalizedTextType.Ok));
             Assert.Equal("(Text 1)", dataBase.GetLocalizedText(LocalizedTextType.Back));
             Assert.Equal(2, dataBase.GetLevel(2).Index);
@@ -54,7 +55,7 @@ namespace Tests
             Assert.Equal(LocalizationHelper.Status.NoChange, saved[1].Status);
 
             dict.ExportChangeset(folder + "changes.xml");
-            Assert.Equal(new[] { 7 }, LocalizationHelper.LoadFromXml(loader, "changes.xml", dataBase).Keys);
+            Assert.Equal(new[] { 7, 8 }, LocalizationHelper.LoadFromXml(loader, "changes.xml", dataBase).Keys);
 
             File.WriteAllText(folder + "translated.xml",
                 "<localization><text id=\"1\" type=\"73\"><en_bigfish text=\"Good\" /></text>" +
@@ -64,6 +65,8 @@ namespace Tests
             Assert.Equal("Хорошо", dict[1].LocalizedTextTable.Text[Language.RuBigfish]);
             Assert.Equal("難易度", dict[9].LocalizedTextTable.Text[Language.JpMobile]);
             Assert.All(new[] { 1, 9 }, id => Assert.Equal(LocalizationHelper.Status.Imported, dict[id].Status));
+            dict.ExportChangeset(folder + "changes.xml");
+            Assert.Equal(new[] { 1, 7, 8, 9 }, LocalizationHelper.LoadFromXml(loader, "changes.xml", dataBase).Keys.OrderBy(k => k));
         }
 
         [Fact]
