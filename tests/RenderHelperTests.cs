@@ -71,5 +71,28 @@ namespace Tests
             Assert.NotSame(RenderHelper.LoadGameObject("Gui/LevelBox"), instance);
             Assert.StartsWith("LevelBox", instance.name);
         }
+
+        [Fact]
+        public void CombinesChildMeshesOnStart()
+        {
+            var parent = new GameObject("Walls");
+            parent.AddComponent<CombineChildren>();
+            var material = RenderHelper.LoadMaterial("Gameplay/WallMat");
+            var children = new[] { new GameObject("Wall1"), new GameObject("Wall2") };
+            foreach (var child in children)
+            {
+                child.transform.SetParent(parent.transform);
+                child.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+                child.AddComponent<MeshRenderer>().material = material;
+            }
+
+            PlayerLoop.RunFrames(1);
+
+            Assert.All(children, child => Assert.False(child.GetComponent<MeshRenderer>().enabled));
+            Assert.NotNull(parent.GetComponent<MeshFilter>().mesh);
+            Assert.True(parent.GetComponent<MeshRenderer>().enabled);
+            Assert.Same(material, parent.GetComponent<MeshRenderer>().sharedMaterials[0]);
+            UnityEngine.Object.Destroy(parent);
+        }
     }
 }
