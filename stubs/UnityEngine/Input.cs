@@ -1,5 +1,4 @@
-// Stand-in for the engine: mouse and keyboard state, which the host or a test sets.
-using System.Collections.Generic;
+// Stand-in for the engine: mouse state, which the host or a test sets.
 
 namespace UnityEngine
 {
@@ -7,8 +6,6 @@ namespace UnityEngine
     {
         private static readonly bool[] MouseHeld = new bool[3];
         private static readonly bool[] MouseHeldLastFrame = new bool[3];
-        private static readonly HashSet<KeyCode> KeysHeld = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> KeysHeldLastFrame = new HashSet<KeyCode>();
 
         /// <summary>
         /// In pixels from the bottom left of the screen.
@@ -23,18 +20,6 @@ namespace UnityEngine
             MouseHeld[button] = held;
         }
 
-        public static void SetKey(KeyCode key, bool held)
-        {
-            if (held)
-            {
-                KeysHeld.Add(key);
-            }
-            else
-            {
-                KeysHeld.Remove(key);
-            }
-        }
-
         public static bool GetMouseButton(int button) => MouseHeld[button];
 
         /// <summary>
@@ -42,15 +27,9 @@ namespace UnityEngine
         /// </summary>
         public static bool GetMouseButtonDown(int button) => MouseHeld[button] && !MouseHeldLastFrame[button];
 
-        public static bool GetKey(KeyCode key) => KeysHeld.Contains(key);
-
-        public static bool GetKeyDown(KeyCode key) => KeysHeld.Contains(key) && !KeysHeldLastFrame.Contains(key);
-
         internal static void EndFrame()
         {
             MouseHeld.CopyTo(MouseHeldLastFrame, 0);
-            KeysHeldLastFrame.Clear();
-            KeysHeldLastFrame.UnionWith(KeysHeld);
         }
     }
 }
