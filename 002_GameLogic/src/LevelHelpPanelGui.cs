@@ -59,5 +59,9 @@ namespace GameLogic
 		{
 
 		}
+
+		public interface IListener
+		{
+		}
 	}
 }

@@ -162,6 +162,26 @@ namespace GameLogic
             InitSound(SoundType.BonusTimer, "ui_menu_button_scroll_17", 1f, false, true);
             InitSound(SoundType.Reshuffle, "ui_menu_button_scroll_17", 1f, false, false);
             InitSound(SoundType.BoosterSelected, "ui_menu_button_click_24", 1f, false, false);
+            InitSound(SoundType.ArrowUnlocked, "ArrowUnlocked", 1f, false, false);
+            InitSound(SoundType.BubbleBurst2, "BubbleBurst2", 1f, false, false);
+            InitSound(SoundType.ButtonActive, "ButtonActive", 1f, false, false);
+            InitSound(SoundType.ButtonClick, "ButtonClick", 1f, false, false);
+            InitSound(SoundType.ColorMosaicPositive, "ColorMosaicPositive", 1f, false, false);
+            InitSound(SoundType.DotMosaicPositive, "DotMosaicPositive", 1f, false, false);
+            InitSound(SoundType.GreedFallDown, "GreedFallDown", 1f, false, false);
+            InitSound(SoundType.GreedMoveEnd, "GreedMoveEnd", 1f, false, false);
+            InitSound(SoundType.GreedMoveStart, "GreedMoveStart", 1f, false, false);
+            InitSound(SoundType.GuiYeah, "GuiYeah", 1f, false, false);
+            InitSound(SoundType.ItButtonClick, "ItButtonClick", 1f, false, false);
+            InitSound(SoundType.LockRemoved, "LockRemoved", 1f, false, false);
+            InitSound(SoundType.MenuSetSoundVolume, "MenuSetSoundVolume", 1f, true, false);
+            InitSound(SoundType.NeutralButtonClick, "NeutralButtonClick", 1f, false, false);
+            InitSound(SoundType.PuzzleCompleted, "PuzzleCompleted", 1f, false, false);
+            InitSound(SoundType.PuzzleSlide, "PuzzleSlide", 1f, false, false);
+            InitSound(SoundType.RoofingPolygonRotation, "RoofingPolygonRotation", 1f, false, false);
+            InitSound(SoundType.Sparcle, "Sparcle", 1f, false, false);
+            InitSound(SoundType.Win, "Win", 1f, false, false);
+            InitSound(SoundType.Wipe, "Wipe", 1f, false, false);
 
             CreateGameObject();
         }

@@ -1,4 +1,5 @@
-// Stand-in for the engine: mouse state, which the host or a test sets.
+// Stand-in for the engine: mouse and keyboard state, which the host or a test sets.
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -6,6 +7,8 @@ namespace UnityEngine
     {
         private static readonly bool[] MouseHeld = new bool[3];
         private static readonly bool[] MouseHeldLastFrame = new bool[3];
+        private static readonly HashSet<KeyCode> KeysHeld = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> KeysHeldLastFrame = new HashSet<KeyCode>();
 
         /// <summary>
         /// In pixels from the bottom left of the screen.
@@ -27,9 +30,33 @@ namespace UnityEngine
         /// </summary>
         public static bool GetMouseButtonDown(int button) => MouseHeld[button] && !MouseHeldLastFrame[button];
 
+        /// <summary>
+        /// Not engine API: the host or a test holds or releases a key.
+        /// </summary>
+        public static void SetKey(KeyCode key, bool held)
+        {
+            if (held)
+            {
+                KeysHeld.Add(key);
+            }
+            else
+            {
+                KeysHeld.Remove(key);
+            }
+        }
+
+        public static bool GetKey(KeyCode key) => KeysHeld.Contains(key);
+
+        /// <summary>
+        /// True in the frame the key went down.
+        /// </summary>
+        public static bool GetKeyDown(KeyCode key) => KeysHeld.Contains(key) && !KeysHeldLastFrame.Contains(key);
+
         internal static void EndFrame()
         {
             MouseHeld.CopyTo(MouseHeldLastFrame, 0);
+            KeysHeldLastFrame.Clear();
+            KeysHeldLastFrame.UnionWith(KeysHeld);
         }
     }
 }

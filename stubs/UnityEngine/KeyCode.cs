@@ -3,6 +3,10 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        P = 112
+        C = 99,
+        P = 112,
+        S = 115,
+        LeftShift = 304,
+        LeftControl = 306
     }
 }

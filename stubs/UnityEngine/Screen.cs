@@ -9,6 +9,8 @@ namespace UnityEngine
 
         public static bool fullScreen { get; set; } = true;
 
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+
         /// <summary>
         /// The resolutions the display supports.
         /// </summary>
@@ -25,6 +27,15 @@ namespace UnityEngine
             Screen.height = height;
             fullScreen = fullscreen;
         }
+    }
+
+    public enum ScreenOrientation
+    {
+        Portrait = 1,
+        PortraitUpsideDown = 2,
+        LandscapeLeft = 3,
+        LandscapeRight = 4,
+        AutoRotation = 5
     }
 
     public struct Resolution

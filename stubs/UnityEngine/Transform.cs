@@ -112,6 +112,8 @@ namespace UnityEngine
             }
         }
 
+        public Vector3 TransformPoint(Vector3 position) => localToWorldMatrix.MultiplyPoint3x4(position);
+
         internal Transform Root => ParentTransform is null ? this : ParentTransform.Root;
 
         /// <summary>

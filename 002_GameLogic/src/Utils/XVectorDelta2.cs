@@ -4,7 +4,7 @@ namespace Utils {
 	/// </summary>
 	public struct XVectorDelta2<TSpace> {
 		public readonly float X;
-		public readonly float Y;
+		public float Y;
 
 		public XVectorDelta2(float x, float y) {
 			X = x;

@@ -1,0 +1,13 @@
+namespace GameLogic
+{
+    public enum AnimationTriggerType
+    {
+        Click,
+        Show,
+        ShowInstantly,
+        Hide,
+        Over,
+        Selected,
+        IdleJimJim
+    }
+}

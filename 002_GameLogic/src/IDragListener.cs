@@ -1,0 +1,8 @@
+namespace GameLogic
+{
+    public interface IDragListener
+    {
+        void OnStartDrag();
+        void OnEndDrag();
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameLogic
+{
+    public interface IFireworkFxController
+    {
+        IFxObject Fireworks(int type);
+    }
+}

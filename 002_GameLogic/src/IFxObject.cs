@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    /// <summary>
+    /// An effect object in the scene.
+    /// </summary>
+    public interface IFxObject
+    {
+        void Destroy();
+    }
+}

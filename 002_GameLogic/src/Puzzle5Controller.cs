@@ -1,0 +1,53 @@
+namespace GameLogic
+{
+    /// <summary>
+    /// Declaration: the puzzle work fills this controller in.
+    /// </summary>
+    public class Puzzle5Controller : IPuzzleController
+    {
+        public Puzzle5Controller(LevelNumber levelNumber, Puzzle5StartSettings startSettings,
+            PuzzlePanelGui puzzlePanelGui, PuzzleTopRightPanelGui puzzleTopRightPanelGui, PuzzleTopLeftPanelGui puzzleTopLeftPanelGui,
+            PuzzleHelpPanelGui puzzleHelpPanelGui, PuzzleCompletedPanelGui puzzleCompletedPanelGui, PuzzleWinPanelGui puzzleWinPanelGui,
+            ZtmlPanelGui ztmlPanelGui,
+            StateMachineData stateMachineData, IStateMachine stateMachine)
+        {
+        }
+
+        public void OnEnter(AnimationTriggerType closeButtonAnimation, AnimationTriggerType leftArrowButtonAnimation, AnimationTriggerType rightArrowButtonAnimation)
+        {
+        }
+
+        public void OnExit(bool hideCloseButton, bool hideLeftArrowButton, bool hideRightArrowButton)
+        {
+        }
+
+        public void OnUpdate(float elapse)
+        {
+        }
+
+        public bool OnCheatGui()
+        {
+            return false;
+        }
+
+        public void OnPuzzleHelpOkButtonClick()
+        {
+        }
+
+        public void OnPuzzleWinOkButtonClick()
+        {
+        }
+
+        public void OnCloseButtonClick()
+        {
+        }
+
+        public void OnInfoButtonClick()
+        {
+        }
+
+        public void OnPuzzleCompletedClick()
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for the engine: a text file asset (no asset ships, so a loaded one is empty).
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public TextAsset() : this(string.Empty)
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
+        public string text { get; }
+
+        public byte[] bytes => Encoding.UTF8.GetBytes(text);
+    }
+}
