@@ -63,6 +63,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A new run, for a test: every object of the loaded scenes goes, kept ones too, and no
+        /// quit is pending.
+        /// </summary>
+        public static void Reset()
+        {
+            HasQuit = false;
+            QuitRequested = false;
+            foreach (GameObject gameObject in GameObject.All.ToArray())
+            {
+                if (gameObject.transform.ParentTransform is null)
+                {
+                    Object.Destroy(gameObject);
+                }
+            }
+        }
+
         private static void Send(string methodName)
         {
             foreach (MonoBehaviour behaviour in ActiveBehaviours())
