@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Billing;
 using DataBaseLib;
@@ -137,6 +138,9 @@ namespace Tests
             sounds.PlayMusic(MusicType.Gameplay);
             Assert.Equal("PV04-DecemberAmbient-Lasswell-96", music.clip.name);
             Assert.Equal(1, data.SettingsManager.GameplayTrack.Value);
+            sounds.OnUpdate(0.1f);
+            sounds.OnUpdate(0.1f);
+            Assert.Equal(1, data.SettingsManager.GameplayTrack.Value);
 
             sounds.SetSoundVolume(0.4f);
             sounds.MusicVolume = 0.3f;
@@ -146,6 +150,37 @@ namespace Tests
             Assert.Null(music.clip);
             sounds.StopAndDespawn(preview);
             Assert.True(preview.AudioSource == null);
+        }
+
+        [Fact]
+        public void FrameLinesAreWrittenOnlyWithAnErrorInTheirFrameAndQuitIsLoggedOnce()
+        {
+            var output = new StringWriter();
+            var error = new StringWriter();
+            var (consoleOut, consoleError) = (Console.Out, Console.Error);
+            Console.SetOut(output);
+            Console.SetError(error);
+            try
+            {
+                var log = new LogMessager();
+                log.LogFrame(LogMessageType.StateMachine, "old frame");
+                log.OnUpdate();
+                log.LogFrame(LogMessageType.StateMachine, "Unlocked", "MainMenuState");
+                log.Log(LogMessageType.Test, "at once");
+                log.Error("Exception: ", new InvalidOperationException("broken"), StateMachine.StateMachinePhase.ProcessState);
+                log.OnApplicationQuit();
+                log.OnApplicationQuit();
+            }
+            finally
+            {
+                Console.SetOut(consoleOut);
+                Console.SetError(consoleError);
+            }
+
+            Assert.Equal(new[] { "[Test] at once", "Application quit" }, output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+            Assert.StartsWith("[StateMachine] Unlocked MainMenuState" + Environment.NewLine + "Exception: System.InvalidOperationException: broken", error.ToString());
+            Assert.Contains("(ProcessState)", error.ToString());
+            Assert.DoesNotContain("old frame", error.ToString());
         }
 
         [Fact]
