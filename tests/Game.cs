@@ -141,22 +141,17 @@ namespace Tests
                 "ProfilePanelGui/MainProfilePanel/CreateButton/Text", "ProfilePanelGui/MainProfilePanel/RemoveButton/Text",
                 "ProfilePanelGui/MainProfilePanel/OkButton", "ProfilePanelGui/NameRequestPanel/CaptionFrame2/Caption2",
                 "ProfilePanelGui/NameRequestPanel/NameInputField/Placeholder", "ProfilePanelGui/NameRequestPanel/NameOkButton",
-                "ProfilePanelGui/NameRequestPanel/NameCloseButton", "ProfilePanelGui/NameRequestPanel/ErrorFrame/ErrorText",
-                "SettingsPanelGui/Panel/OkButton", "SettingsPanelGui/Panel/SoundSlider/Button", "SettingsPanelGui/Panel/MusicSlider/Button",
-                "SettingsPanelGui/Panel/SoundCaption", "SettingsPanelGui/Panel/MusicCaption", "SettingsPanelGui/Panel/CaptionFrame/Caption"
+                "ProfilePanelGui/NameRequestPanel/NameCloseButton", "ProfilePanelGui/NameRequestPanel/ErrorFrame/ErrorText"
             })
             {
                 Make(path);
             }
-            foreach (var radioButton in new[] { "DifficultyPanelGui/NormalButton", "DifficultyPanelGui/ExpertButton", "SettingsPanelGui/Panel/FullscreenCheckbox", "SettingsPanelGui/Panel/CustomCursorCheckbox" })
+            foreach (var radioButton in new[] { "DifficultyPanelGui/NormalButton", "DifficultyPanelGui/ExpertButton" })
             {
                 Make(radioButton + "/DotFrame/DotIcon");
                 Make(radioButton + "/Text");
             }
-            foreach (var button in new[] { "DifficultyButton", "InstructionButton", "MainMenuButton", "BackButton" })
-            {
-                Make("SettingsPanelGui/Panel/" + button + "/Text");
-            }
+            BuildSettingsPanel();
             for (int page = 1; page <= HelpPageSet.PageCount; page++)
             {
                 Make("HelpPanelGui/InfoPanel/PageDot_" + page + "/State1");
@@ -166,9 +161,6 @@ namespace Tests
                     Make("HelpPanelGui/InfoPanel/Page_" + page + "/Panel" + panel + "/Text");
                 }
             }
-            // The music slider lies below the sound slider, so their knobs do not overlap.
-            Get("SettingsPanelGui/Panel/MusicSlider").transform.localPosition = new Vector3(0, -200, 0);
-
             var mainProfilePanel = Get("ProfilePanelGui/MainProfilePanel");
             mainProfilePanel.AddComponent<SpriteReferenceMono>().SpriteList.AddRange(new[] { Resources.Load<Sprite>("09_008"), Resources.Load<Sprite>("09_019") });
             mainProfilePanel.AddComponent<ColorListMono>().ColorList.AddRange(new[] { new Color(0.5f, 0.5f, 0.5f), new Color(1, 1, 1) });
@@ -176,6 +168,25 @@ namespace Tests
             {
                 Make("ProfilePanelGui/MainProfilePanel/ProfileButton_" + index + "/Text").transform.parent.gameObject.AddComponent<ProfileButtonMono>();
             }
+        }
+
+        public static void BuildSettingsPanel()
+        {
+            foreach (var path in new[] { "OkButton", "SoundSlider/Button", "MusicSlider/Button", "SoundCaption", "MusicCaption", "CaptionFrame/Caption" })
+            {
+                Make("SettingsPanelGui/Panel/" + path);
+            }
+            foreach (var checkbox in new[] { "FullscreenCheckbox", "CustomCursorCheckbox" })
+            {
+                Make("SettingsPanelGui/Panel/" + checkbox + "/DotFrame/DotIcon");
+                Make("SettingsPanelGui/Panel/" + checkbox + "/Text");
+            }
+            foreach (var button in new[] { "DifficultyButton", "InstructionButton", "MainMenuButton", "BackButton" })
+            {
+                Make("SettingsPanelGui/Panel/" + button + "/Text");
+            }
+            // The music slider lies below the sound slider, so their knobs do not overlap.
+            Get("SettingsPanelGui/Panel/MusicSlider").transform.localPosition = new Vector3(0, -200, 0);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Tests
             Frames(1);
         }
 
-        static void EnterWithProfile(string name)
+        internal static void EnterWithProfile(string name)
         {
             Game.EnterMainMenu();
             Game.BuildPanelPrefabs();

@@ -25,8 +25,13 @@ namespace GameLogic
         private readonly bool AutoDot;
         private readonly IMosaicProfileManager ProfileManager;
 
-        public Index1<LevelColorSlot> SelectedColorIndex { get; private set; }
-        public ClickMode ClickMode { get; private set; }
+        public Index1<LevelColorSlot> SelectedColorIndex { get; set; }
+        public ClickMode ClickMode { get; set; }
+
+        /// <summary>
+        /// The mistakes made since the start.
+        /// </summary>
+        public int MistakeCount { get; set; }
 
         /// <summary>
         /// bonuses and dataBase are for the screen that plays the level; the rules here do not
@@ -153,6 +158,21 @@ namespace GameLogic
 
             SelectedColorIndex = ColorProgressList.SetInfo.MinIndex;
             ClickMode = ClickMode.SetColor;
+            MistakeCount = 0;
+        }
+
+        /// <summary>
+        /// Applies changes made outside a move, such as a bonus's, and gives them back with the
+        /// dots they bring.
+        /// </summary>
+        public List<LevelChangeset> Apply(IEnumerable<LevelChangeset> levelChangesetList)
+        {
+            var resultList = new List<LevelChangeset>();
+            foreach (var levelChangeset in levelChangesetList)
+            {
+                Apply(levelChangeset, resultList);
+            }
+            return resultList;
         }
 
         /// <summary>
@@ -184,6 +204,7 @@ namespace GameLogic
                         {
                             Apply(LevelChangeset.SetDot(cellCoord, SelectedColorIndex), levelChangesetList);
                         }
+                        MistakeCount++;
                         ProfileManager.AddMistake(LevelNumber);
                     }
                     break;
@@ -196,6 +217,7 @@ namespace GameLogic
                     if (rightColor && GameplayMode != GameplayMode.Expert)
                     {
                         Apply(LevelChangeset.SetMistake(cellCoord, SelectedColorIndex), levelChangesetList);
+                        MistakeCount++;
                         ProfileManager.AddMistake(LevelNumber);
                     }
                     break;

@@ -148,6 +148,13 @@ namespace GameLogic
             Save(profile);
         }
 
+        public void AddMoney(int money)
+        {
+            var profile = CurrentProfile;
+            profile.Money += money;
+            Save(profile);
+        }
+
         /// <summary>
         /// Some bonus below level 3 whose next level the money covers.
         /// </summary>

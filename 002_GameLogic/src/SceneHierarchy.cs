@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace GameLogic
 {
     /// <summary>
@@ -5,5 +7,12 @@ namespace GameLogic
     /// </summary>
     public class SceneHierarchy
     {
+        /// <summary>
+        /// The same mapping as GridHelper.CellCoordShiftToVector3Local.
+        /// </summary>
+        public static Vector3 CellCoordShiftToVector3Global(Vector2 shift)
+        {
+            return GridHelper.CellCoordShiftToVector3Local(shift);
+        }
     }
 }

@@ -114,6 +114,8 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 position) => localToWorldMatrix.MultiplyPoint3x4(position);
 
+        public Vector3 InverseTransformPoint(Vector3 position) => worldToLocalMatrix.MultiplyPoint3x4(position);
+
         internal Transform Root => ParentTransform is null ? this : ParentTransform.Root;
 
         /// <summary>
