@@ -91,6 +91,8 @@ namespace DataBaseLib
         UseCustomCursor,
         UsedNameError,
         YouHaveClearedPuzzle,
-        YouLose
+        YouLose,
+        PuzzleDescriptionKey1,
+        PuzzleDescriptionKey5
     }
 }

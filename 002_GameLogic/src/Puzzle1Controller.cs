@@ -1,53 +1,75 @@
+using DataBaseLib;
+using UnityEngine;
+using Utils;
+
 namespace GameLogic
 {
     /// <summary>
-    /// Declaration: the puzzle work fills this controller in.
+    /// The swap puzzle: a click selects a tile, a click on another swaps the two, a second click on
+    /// the selected tile deselects it.
     /// </summary>
-    public class Puzzle1Controller : IPuzzleController
+    public class Puzzle1Controller : PuzzleController<Puzzle1StartSettings, Puzzle1Progress, Puzzle1GridManager, Puzzle1FxController>
     {
-        public Puzzle1Controller(LevelNumber levelNumber, Puzzle1StartSettings startSettings,
+        public Puzzle1Controller(LevelNumber levelNumber, Puzzle1StartSettings puzzle1StartSettings,
             PuzzlePanelGui puzzlePanelGui, PuzzleTopRightPanelGui puzzleTopRightPanelGui, PuzzleTopLeftPanelGui puzzleTopLeftPanelGui,
             PuzzleHelpPanelGui puzzleHelpPanelGui, PuzzleCompletedPanelGui puzzleCompletedPanelGui, PuzzleWinPanelGui puzzleWinPanelGui,
-            ZtmlPanelGui ztmlPanelGui,
-            StateMachineData stateMachineData, IStateMachine stateMachine)
+            ZtmlPanelGui ztmlPanelGui, StateMachineData stateMachineData, IStateMachine stateMachine)
+            : base(levelNumber, puzzle1StartSettings, puzzlePanelGui, puzzleTopRightPanelGui, puzzleTopLeftPanelGui, puzzleHelpPanelGui,
+                puzzleCompletedPanelGui, puzzleWinPanelGui, ztmlPanelGui, stateMachineData, stateMachine)
         {
         }
 
-        public void OnEnter(AnimationTriggerType closeButtonAnimation, AnimationTriggerType leftArrowButtonAnimation, AnimationTriggerType rightArrowButtonAnimation)
+        protected override Puzzle1Progress ConstructPuzzleProgress(System.Random random, Puzzle1StartSettings startSettings)
         {
+            return new Puzzle1Progress(random, startSettings);
         }
 
-        public void OnExit(bool hideCloseButton, bool hideLeftArrowButton, bool hideRightArrowButton)
+        protected override Puzzle1GridManager ConstructGridManager(Puzzle1Progress progress)
         {
+            return new Puzzle1GridManager(progress);
         }
 
-        public void OnUpdate(float elapse)
+        protected override Puzzle1FxController ConstructPuzzleFxController(Puzzle1GridManager gridManager)
         {
+            return new Puzzle1FxController(gridManager);
         }
 
-        public bool OnCheatGui()
+        public override void OnUpdate(float elapse)
         {
-            return false;
+            base.OnUpdate(elapse);
+
+            if (!Enable)
+            {
+                return;
+            }
+
+            var selectedPuzzleTile = GridManager.GetSelectedPuzzleTile(Camera);
+            if (selectedPuzzleTile != null && Input.GetMouseButtonDown(0))
+            {
+                var rightCoord = selectedPuzzleTile.RightCoord;
+                if (Progress.SelectedSame(rightCoord))
+                {
+                    FxController.Execute(Progress.Deselect());
+                }
+                else if (Progress.CanMove(rightCoord))
+                {
+                    FxController.Execute(Progress.Move(rightCoord));
+                }
+                else
+                {
+                    FxController.Execute(Progress.Select(rightCoord));
+                }
+            }
         }
 
-        public void OnPuzzleHelpOkButtonClick()
+        protected override void OnWin()
         {
+            GridManager.HideSelection();
         }
 
-        public void OnPuzzleWinOkButtonClick()
+        protected override string GetPuzzleDesription()
         {
-        }
-
-        public void OnCloseButtonClick()
-        {
-        }
-
-        public void OnInfoButtonClick()
-        {
-        }
-
-        public void OnPuzzleCompletedClick()
-        {
+            return StateMachineData.GetLocalizedText(LocalizedTextType.PuzzleDescriptionKey1);
         }
     }
 }

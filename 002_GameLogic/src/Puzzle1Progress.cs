@@ -117,7 +117,7 @@ namespace GameLogic
         /// <summary>Тот ли выделен</summary>
         public bool SelectedSame(Index2<RightCoord> coord)
         {
-            return SelectedTileCoord.IsJust && (SelectedTileCoord.Value != coord);
+            return SelectedTileCoord.IsJust && (SelectedTileCoord.Value == coord);
         }
 
         /// <summary>Собрана ли головоломка</summary>
