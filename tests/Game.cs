@@ -60,7 +60,7 @@ namespace Tests
             foreach (var name in path.Split('/'))
             {
                 madePath += (madePath.Length == 0 ? "" : "/") + name;
-                GameObject part = parent == null ? (root == null && Built.ContainsKey(madePath) ? Built[madePath] : null) : parent.GetChildNullable(name);
+                GameObject part = parent == null ? (root == null && Built.ContainsKey(madePath) && Built[madePath] != null ? Built[madePath] : null) : parent.GetChildNullable(name);
                 if (part == null)
                 {
                     part = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Tests/Blank"));
@@ -95,13 +95,24 @@ namespace Tests
 
         public static void Click(string path) => Click(Get(path));
 
+        /// <summary>
+        /// Until the scene has loaded, before its state is made; a switch to the scene already
+        /// shown waits for it to load again.
+        /// </summary>
         public static void RunUntilScene(string sceneName)
         {
-            for (int frame = 0; frame < 600 && SceneManager.GetActiveScene().name != sceneName; frame++)
+            for (int frame = 0; frame < 600 && !Loaded(sceneName); frame++)
             {
                 PlayerLoop.RunFrames(1);
             }
-            Assert.Equal(sceneName, SceneManager.GetActiveScene().name);
+            Assert.True(Loaded(sceneName), SceneManager.GetActiveScene().name);
+        }
+
+        static bool Loaded(string sceneName)
+        {
+            var phase = MainMono._stateMachine == null ? StateMachine.StateMachinePhase.WaitingForLoadScene : MainMono._stateMachine.Phase;
+            return SceneManager.GetActiveScene().name == sceneName &&
+                   phase != StateMachine.StateMachinePhase.WaitingForBlackZtm && phase != StateMachine.StateMachinePhase.NeedLoadScene;
         }
 
         public static void Start()

@@ -67,10 +67,10 @@ namespace Tests
         [Fact]
         public void SolverListsTheUnknownCellsOfAnAmbiguousLevel()
         {
-            var kite = LoadShipped().Get(Number(1, 4)).LevelData;
+            var kite = LoadShipped().Get(Number(6, 1)).LevelData;
 
             LevelProgress levelProgress;
-            var levelCheck = BotController.CheckLevel(kite, Number(1, 4), GameplayMode.Normal, out levelProgress, null, false);
+            var levelCheck = BotController.CheckLevel(kite, Number(6, 1), GameplayMode.Normal, out levelProgress, null, false);
 
             Assert.False(levelCheck.Completeness);
             Assert.False(levelProgress.Completed);
@@ -189,10 +189,13 @@ namespace Tests
             File.Copy(DataBaseTests.StreamingAssets + "levels.txt", folder + "levels.txt");
             var levelDataBase = LoadShipped(folder);
 
-            var created = levelDataBase.Create(Number(2, 1));
+            var count = levelDataBase.LevelList.Count;
+            var fourth = levelDataBase.Get(Number(1, 4)).LevelName;
+
+            var created = levelDataBase.Create(Number(7, 1));
             created.LevelData.Set(Cell(0, 0), Color(3));
             Assert.True(created.LevelData.ExistChanges);
-            levelDataBase.Rename(Number(2, 1), "Little star");
+            levelDataBase.Rename(Number(7, 1), "Little star");
             levelDataBase.Move(Number(1, 1), 1);
             levelDataBase.Swap(Number(1, 3), Number(1, 4));
             levelDataBase.Remove(Number(1, 2));
@@ -200,9 +203,11 @@ namespace Tests
             Assert.False(created.LevelData.ExistChanges);
 
             var reloaded = LoadShipped(folder);
-            Assert.Equal(new[] { Number(1, 1), Number(1, 3), Number(1, 4), Number(2, 1) }, reloaded.LevelList);
-            Assert.Equal(new[] { "Flower", "Kite", "Boat", "Little star" }, reloaded.LevelList.Select(n => reloaded.Get(n).LevelName));
-            Assert.Equal(Color(3), reloaded.Get(Number(2, 1)).LevelData.Get(Cell(0, 0)));
+            Assert.Equal(count, reloaded.LevelList.Count);
+            Assert.Equal(new[] { Number(1, 1), Number(1, 3), Number(1, 4) }, reloaded.LevelList.Take(3));
+            Assert.Equal(new[] { "Flower", fourth, "Boat" }, reloaded.LevelList.Take(3).Select(n => reloaded.Get(n).LevelName));
+            Assert.Equal("Little star", reloaded.Get(reloaded.LevelList.Last()).LevelName);
+            Assert.Equal(Color(3), reloaded.Get(Number(7, 1)).LevelData.Get(Cell(0, 0)));
         }
     }
 }

@@ -168,10 +168,7 @@ namespace Tests
                 if (CellOf(tile) != HomeOf(tile))
                 {
                     var occupant = Tiles("Tile_").Single(t => CellOf(t) == HomeOf(tile));
-                    if (occupant != second)
-                    {
-                        Click(tile, 5);
-                    }
+                    Click(tile, 5);
                     Click(occupant, 100);
                 }
             }

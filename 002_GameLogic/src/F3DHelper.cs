@@ -14,5 +14,19 @@ namespace GameLogic
             fxObject.Transform.localPosition = localOffset;
             return fxObject;
         }
+
+        /// <summary>
+        /// Without a parent the effect stands at the world position.
+        /// </summary>
+        public static IFxObject CreateStarScatter(int type, GameObject parent, Vector3 worldPosition)
+        {
+            var fxObject = new SimpleFxObject("Forge3d/StarScatter" + type);
+            if (parent != null)
+            {
+                fxObject.Transform.SetParent(parent.transform, false);
+            }
+            fxObject.Transform.position = worldPosition;
+            return fxObject;
+        }
     }
 }

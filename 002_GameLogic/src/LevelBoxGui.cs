@@ -127,6 +127,7 @@ namespace GameLogic
 		public void Set( SublevelStateType stateType, int starCount, SublevelType type,
 			LevelNumber levelNumber)
 		{
+			LevelNumber = levelNumber;
 
 			// This must be stored before SetStateType, which picks the icon from SublevelType.
 			SublevelType = type;

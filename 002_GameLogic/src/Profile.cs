@@ -8,7 +8,8 @@ namespace GameLogic
 {
     /// <summary>
     /// One player's progress: difficulty, money, bonus levels, bought items, the best stars of each
-    /// sublevel, gained achievements, the level set the level menu shows and the mistakes made.
+    /// sublevel, gained achievements, the level set the level menu shows, what it has shown and the
+    /// mistakes made.
     /// </summary>
     public class Profile
     {
@@ -21,6 +22,10 @@ namespace GameLogic
         public readonly List<int> ItemList = new List<int>();
         public readonly Dictionary<LevelNumber, int> StarCount = new Dictionary<LevelNumber, int>();
         public readonly List<Index1<AchievementSet>> AchievementList = new List<Index1<AchievementSet>>();
+        /// <summary>
+        /// What the level menu has already shown, as keys it makes.
+        /// </summary>
+        public readonly HashSet<string> ShownList = new HashSet<string>();
 
         public Profile(string playerName)
         {
@@ -51,6 +56,7 @@ namespace GameLogic
             writer.WriteLine("items {0} {1}", ItemList.Count, string.Join(" ", ItemList));
             writer.WriteLine("stars {0} {1}", StarCount.Count, string.Join(" ", StarCount.Select(pair => string.Format("{0} {1} {2}", pair.Key.Level, pair.Key.Sublevel, pair.Value))));
             writer.WriteLine("achievements {0} {1}", AchievementList.Count, string.Join(" ", AchievementList));
+            writer.WriteLine("shown {0} {1}", ShownList.Count, string.Join(" ", ShownList));
             return writer.ToString();
         }
 
@@ -86,6 +92,11 @@ namespace GameLogic
             foreach (var i in Helper.Traverse(ReadInt(parser)))
             {
                 profile.AchievementList.Add(new Index1<AchievementSet>(ReadInt(parser)));
+            }
+            parser.ReadString("shown");
+            foreach (var i in Helper.Traverse(ReadInt(parser)))
+            {
+                profile.ShownList.Add(parser.ReadString());
             }
             return profile;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DataBaseLib;
 using Utils;
@@ -112,6 +113,23 @@ namespace GameLogic
         {
             var profile = CurrentProfile;
             profile.GameplayMode = gameplayMode;
+            Save(profile);
+        }
+
+        public void SetCurrentLevelSet(Index1<LevelSet> levelIndex)
+        {
+            var profile = CurrentProfile;
+            profile.CurrentLevelSet = levelIndex;
+            Save(profile);
+        }
+
+        /// <summary>
+        /// Keeps that the level menu has shown these; the current profile's record of it.
+        /// </summary>
+        public void SetShown(IEnumerable<string> shownList)
+        {
+            var profile = CurrentProfile;
+            profile.ShownList.UnionWith(shownList);
             Save(profile);
         }
 

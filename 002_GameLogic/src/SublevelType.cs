@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public enum SublevelType
+    {
+        Main,
+        Bonus,
+        Puzzle
+    }
+}
