@@ -107,6 +107,12 @@ namespace GameLogic
                     refreshCheat = true;
                 }
 
+                if (GUILayout.Button("Test menu", GUILayout.Width(180), GUILayout.Height(50)))
+                {
+                    StateMachine.SetTestMenuState();
+                    refreshCheat = true;
+                }
+
                 if (GUILayout.Button("Reset current profile", GUILayout.Width(180), GUILayout.Height(50)))
                 {
                     StateMachineData.ProfileManager.Reset();

@@ -174,6 +174,40 @@ namespace GameLogic
         }
 
         /// <summary>
+        /// Buys the item once, if the money covers its price; false, and no change, otherwise.
+        /// </summary>
+        public bool BuyItem(ItemTable item)
+        {
+            var profile = CurrentProfile;
+            if (profile.ItemList.Contains(item.Index) || item.Price > profile.Money)
+            {
+                return false;
+            }
+            profile.Money -= item.Price;
+            profile.ItemList.Add(item.Index);
+            Save(profile);
+            return true;
+        }
+
+        /// <summary>
+        /// Raises the bonus one level, if it is below level 3 and the money covers the price;
+        /// false, and no change, otherwise.
+        /// </summary>
+        public bool UpgradeBonus(BonusType bonusType)
+        {
+            var profile = CurrentProfile;
+            var bonusLevelType = profile.BonusLevel[bonusType];
+            if (bonusLevelType == BonusLevelType.Level3 || GetUpgradePrice(bonusType, bonusLevelType) > profile.Money)
+            {
+                return false;
+            }
+            profile.Money -= GetUpgradePrice(bonusType, bonusLevelType);
+            profile.BonusLevel[bonusType] = bonusLevelType + 1;
+            Save(profile);
+            return true;
+        }
+
+        /// <summary>
         /// Some bonus below level 3 whose next level the money covers.
         /// </summary>
         public bool ExistBonusToUpgrade()
@@ -212,7 +246,7 @@ namespace GameLogic
             Save(profile);
         }
 
-        private int GetUpgradePrice(BonusType bonusType, BonusLevelType bonusLevelType)
+        public int GetUpgradePrice(BonusType bonusType, BonusLevelType bonusLevelType)
         {
             var bonus = DataBase.GetBonus(bonusType);
             return bonusLevelType == BonusLevelType.Level1 ? bonus.PriceL2 : bonus.PriceL3;
