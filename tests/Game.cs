@@ -20,7 +20,7 @@ namespace Tests
         static readonly Dictionary<string, GameObject> Built = new Dictionary<string, GameObject>();
 
         /// <summary>
-        /// No objects, no state machine, shipped data and an empty data folder.
+        /// No objects, no state machine, a copy of the shipped data and an empty data folder.
         /// </summary>
         public static void Reset()
         {
@@ -32,8 +32,16 @@ namespace Tests
             Input.mousePosition = new Vector3(-1000, -1000, 0);
             Application.platform = RuntimePlatform.LinuxPlayer;
             Screen.fullScreen = true;
-            Environment.SetEnvironmentVariable("STREAMING_ASSETS_PATH", Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+            // A copy of the shipped data, which the editor may save into.
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"), "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(folder, "StreamingAssets", Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"), file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            Environment.SetEnvironmentVariable("STREAMING_ASSETS_PATH", Path.Combine(folder, "StreamingAssets"));
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(folder, "PersistentData"));
         }
 
         public static StateMachineData Data => MainMono._stateMachine.StateMachineData;

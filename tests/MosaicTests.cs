@@ -21,9 +21,18 @@ namespace Tests
         {
             MainMenuTests.EnterWithProfile("Alice");
             Game.Data.ProfileManager.SetGameplayMode(GameplayMode.Normal);
-            BuildPrefabs();
             var levelPair = Game.Data.LevelDataBase.Get(Number(1, sublevel));
             GameplayHelper.SetMosaicState(MainMono._stateMachine, levelPair, autoComplete, fromEditor);
+            BuildScene();
+            return levelPair;
+        }
+
+        /// <summary>
+        /// The mosaic scene's objects, as it loads, and the start of its level.
+        /// </summary>
+        internal static void BuildScene()
+        {
+            BuildPrefabs();
             Game.RunUntilScene("mosaicState");
             Game.Make("MosaicCanvasPref");
             Game.Make("GridCenter").transform.localPosition = new Vector3(0, 0, 10);
@@ -31,7 +40,6 @@ namespace Tests
             Game.Make("BlackZtmPanelGui");
             Game.BuildSettingsPanel();
             PlayerLoop.RunFrames(90);
-            return levelPair;
         }
 
         static void BuildPrefabs()
@@ -60,7 +68,7 @@ namespace Tests
             }
         }
 
-        static void ClickButton(string name)
+        internal static void ClickButton(string name)
         {
             Game.Click(GameObject.Find("MosaicGridCanvasPref(Clone)").GetChild(name));
             PlayerLoop.RunFrames(1);
@@ -88,7 +96,7 @@ namespace Tests
                 System.Math.Abs(child.localPosition.x - column) < 0.5f && System.Math.Abs(child.localPosition.y + row) < 0.5f);
         }
 
-        static void PlayToTheEnd(LevelPair levelPair)
+        internal static void PlayToTheEnd(LevelPair levelPair)
         {
             var levelData = levelPair.LevelData;
             foreach (var colorIndex in SetInfoHelper.LevelColorSlot.Where(c => levelData.GetColorCount(c) > 0))

@@ -135,9 +135,10 @@ namespace GameLogic
         {
             foreach (var levelGridPosition in LevelPair.LevelData.LevelGrid)
             {
-                // With no check result every cell is cleared of its unknown mark, which is how
-                // painting or Clear removes stale markers.
-                if (LevelCheck == null)
+                // With no check result, or with the empty slot selected, which a check gives no
+                // cells for, every cell is cleared of its unknown mark; this is also how painting
+                // or Clear removes stale markers.
+                if (LevelCheck == null || GameplayHelper.IsEmptyColor(EditorPanelGui.SelectedColorButtonIndex))
                 {
                     EditorGridManager.SetUnknown(levelGridPosition, false);
                     continue;

@@ -1,4 +1,5 @@
-// Stand-in for the engine: immediate-mode GUI that draws nothing and answers queued clicks.
+// Stand-in for the engine: immediate-mode GUI that draws nothing, answers queued clicks and keeps
+// the last frame's labels.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,16 +10,23 @@ namespace UnityEngine
     /// </summary>
     public static class GUILayout
     {
-        private static readonly HashSet<string> QueuedButtons = new HashSet<string>();
+        private static readonly Dictionary<string, int> QueuedButtons = new Dictionary<string, int>();
+        private static readonly Dictionary<string, int> ButtonsDrawn = new Dictionary<string, int>();
         private static readonly Dictionary<string, bool> QueuedToggles = new Dictionary<string, bool>();
         private static readonly Dictionary<string, string> QueuedTextFields = new Dictionary<string, string>();
+        private static List<string> Labels = new List<string>();
 
         /// <summary>
-        /// The next Button with this text in this frame returns true.
+        /// Not engine API: the labels drawn in the last frame, for the host or a test to read.
         /// </summary>
-        public static void QueueButton(string text)
+        public static IReadOnlyList<string> LastFrameLabels { get; private set; } = new List<string>();
+
+        /// <summary>
+        /// The Button with this text drawn index-th (from 0) in this frame returns true.
+        /// </summary>
+        public static void QueueButton(string text, int index = 0)
         {
-            QueuedButtons.Add(text);
+            QueuedButtons[text] = index;
         }
 
         /// <summary>
@@ -39,11 +47,14 @@ namespace UnityEngine
 
         public static void Label(string text, params GUILayoutOption[] options)
         {
+            Labels.Add(text);
         }
 
         public static bool Button(string text, params GUILayoutOption[] options)
         {
-            return QueuedButtons.Remove(text);
+            ButtonsDrawn.TryGetValue(text, out int drawn);
+            ButtonsDrawn[text] = drawn + 1;
+            return QueuedButtons.TryGetValue(text, out int index) && index == drawn && QueuedButtons.Remove(text);
         }
 
         /// <summary>
@@ -98,8 +109,11 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             QueuedButtons.Clear();
+            ButtonsDrawn.Clear();
             QueuedToggles.Clear();
             QueuedTextFields.Clear();
+            LastFrameLabels = Labels;
+            Labels = new List<string>();
         }
     }
 
