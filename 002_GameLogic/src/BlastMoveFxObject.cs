@@ -5,19 +5,8 @@ namespace GameLogic
     /// </summary>
     public class BlastMoveFxObject : IFxObject
     {
-        private readonly MosaicCellRender MosaicCellRender;
-
         public BlastMoveFxObject(MosaicCellRender mosaicCellRender)
         {
-            MosaicCellRender = mosaicCellRender;
-        }
-
-        public bool InProgress
-        {
-            get
-            {
-                return MosaicCellRender.BlastMoveAnimator.InProgress;
-            }
         }
 
         public void Destroy()

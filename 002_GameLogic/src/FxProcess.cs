@@ -15,12 +15,13 @@ namespace GameLogic
             LevelMenu
         }
 
-        public readonly GroupType Group;
         private readonly List<FxProcess> PreviousFxProcessList = new List<FxProcess>();
 
+        /// <summary>
+        /// The group only names the kind of effect; nothing runs differently by it.
+        /// </summary>
         protected FxProcess(GroupType groupType)
         {
-            Group = groupType;
         }
 
         public bool Finished { get; private set; }

@@ -18,7 +18,7 @@ namespace GameLogic
 
         private const string MainMenuBackgroundScene = "mosaicBackground00";
 
-        public static bool IsMainSublevel(Index1<SublevelSet> sublevel)
+        private static bool IsMainSublevel(Index1<SublevelSet> sublevel)
         {
             return sublevel != BonusSubevelIndex && sublevel != PuzzleSubevelIndex;
         }

@@ -470,7 +470,7 @@ namespace GameLogic
             }
         }
 
-        public static int GetStarCount(int mistakeCount)
+        private static int GetStarCount(int mistakeCount)
         {
             return mistakeCount == 0 ? 3 : mistakeCount <= TwoStarMistakeLimit ? 2 : 1;
         }

@@ -8,7 +8,7 @@ namespace GameLogic
     /// </summary>
     public class PurchaseManager
     {
-        public const string UnlockAllLevelsProduct = "unlock_all_levels";
+        private const string UnlockAllLevelsProduct = "unlock_all_levels";
 
         /// <summary>
         /// True when the store answered paid; then the later level sets are unlocked.

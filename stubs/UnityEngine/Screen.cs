@@ -31,11 +31,7 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5
+        LandscapeLeft = 3
     }
 
     public struct Resolution

@@ -5,16 +5,7 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() : this(string.Empty)
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            this.text = text;
-        }
-
-        public string text { get; }
+        public string text { get; } = string.Empty;
 
         public byte[] bytes => Encoding.UTF8.GetBytes(text);
     }
