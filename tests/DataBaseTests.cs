@@ -39,7 +39,8 @@ namespace Tests
             var dataBase = LoadShipped();
 
             Assert.Equal("OK", dataBase.GetLocalizedText(LocalizedTextType.Ok));
-            Assert.Equal("(Text 52)", dataBase.GetLocalizedText(LocalizedTextType.InfoText));
+            Assert.Equal("(Text 99)", dataBase.GetLocalizedText((LocalizedTextType)99));
+            Assert.All(Enum.GetValues<LocalizedTextType>(), type => Assert.DoesNotContain("(Text", dataBase.GetLocalizedText(type)));
             Assert.Equal("Spring", dataBase.GetLocalizedText(101));
             Assert.Throws<Exception>(() => dataBase.GetLocalizedText(999));
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DataBaseLib;
 using GameLogic;
 using UnityEngine;
@@ -43,6 +44,14 @@ namespace Tests
             return GameObject.Find("DialoguePanelPref(Clone)").GetChild("MainPanel").GetChild(button);
         }
 
+        /// <summary>
+        /// The text of the type's own row in the shipped table; throws when it has none.
+        /// </summary>
+        static string TableText(LocalizedTextType type)
+        {
+            return Game.Data.DataBase.LocalizedTextTable.Values.Single(row => row.LocalizedTextType == type).GetText();
+        }
+
         static void Drag(GameObject knob, float toX)
         {
             var from = knob.transform.position;
@@ -76,12 +85,15 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutSplashImagesTheSplashGoesOnToTheMainMenu()
+        public void TheSplashShowsItsImageThenGoesOnToTheMainMenu()
         {
             Game.Start();
             Game.RunUntilScene("splashScreenState");
-            Game.Make("SplashScreenQuad");
+            var quad = Game.Make("SplashScreenQuad");
             Game.Make("SplashScreenZtm");
+            Frames(60);
+            Assert.Equal(0f, Game.Get("SplashScreenZtm").GetComponent<CanvasGroup>().alpha);
+            Assert.Equal(16f / 9f, quad.transform.localScale.x / quad.transform.localScale.y, 3);
             Game.RunUntilScene("mainMenuState");
         }
 
@@ -111,6 +123,7 @@ namespace Tests
             Frames(30);
             Assert.True(Game.Get("DifficultyPanelGui").activeSelf);
             Assert.False(Game.Get("DifficultyPanelGui/OkButton").GetComponent<Button>().interactable);
+            Assert.Equal(TableText(LocalizedTextType.Message_DifficultyWindow), Game.Get("DifficultyPanelGui/CaptionFrame/Caption").GetComponent<Text>().text);
 
             Game.Click("DifficultyPanelGui/NormalButton");
             Game.Click("DifficultyPanelGui/OkButton");
@@ -134,6 +147,7 @@ namespace Tests
             Frames(60);
             Assert.Equal(1f, Game.Get("HelpPanelGui/InfoPanel/Page_1").GetComponent<CanvasGroup>().alpha);
             Assert.False(Game.Get("HelpPanelGui/InfoPanel/Page_2").activeSelf);
+            Assert.Equal(TableText(LocalizedTextType.Help_Step1_1), Game.Get("HelpPanelGui/InfoPanel/Page_1/Panel1/Text").GetComponent<Text>().text);
 
             Game.Click("HelpPanelGui/RightPanel/RightButton");
             Frames(60);

@@ -36,10 +36,9 @@ namespace GameLogic
             SplashScreenZtm = new ImageGui(RenderHelper.Find("SplashScreenZtm"));
             LoadAllSplashScreen();
             ZtmVisible.SetSpeed(RenderHelper.WindowShowSpeed);
-            // Starts fully covered so the first image appears by fading out the overlay.
+            // Starts fully covered, so the first update finds the overlay down and shows the first
+            // image by fading it out; with no splash images it goes to the main menu.
             ZtmVisible.Set(true, true); 
-            // With no splash images this goes straight to the main menu.
-            NextSplashScreen();
         }
 
         private void LoadAllSplashScreen()
