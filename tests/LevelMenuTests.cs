@@ -168,6 +168,27 @@ namespace Tests
         }
 
         [Fact]
+        public void WithdrawingThePurchaseLocksASetShownOpenBefore()
+        {
+            EnterWithProfile();
+            CompleteMainLevels(1);
+            Game.Data.SettingsManager.PurchaseUnlockAllLevels.Value = true;
+            Game.Data.ProfileManager.SetCurrentLevelSet(new Index1<LevelSet>(2));
+            Enter();
+            Assert.False(Locked(2, 1));
+
+            Game.Data.SettingsManager.PurchaseUnlockAllLevels.Value = false;
+            Enter();
+            Assert.True(Locked(2, 1));
+            Game.Click("LevelArrowPanelGui/LeftPanel/LeftArrowButton");
+            Game.RunUntilScene("levelMenuState");
+            BuildScene();
+            PlayerLoop.RunFrames(2);
+            Game.Click("LevelArrowPanelGui/RightPanel/RightArrowButton");
+            Game.RunUntilScene("paywallState");
+        }
+
+        [Fact]
         public void AnAchievementWhoseLevelsAreCompletedIsGainedAndShownOnce()
         {
             EnterWithProfile();

@@ -63,9 +63,9 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// The boxes and the right arrow's lock show what the menu showed last time; what changed
-        /// since plays as a chain of effects, and is then kept as shown. A level set seen for the
-        /// first time is shown as it is.
+        /// The boxes and the right arrow's lock follow the unlock rules; what opened or was won
+        /// since the menu was last shown plays as a chain of effects, and is then kept as shown. A
+        /// level set seen for the first time is shown as it is.
         /// </summary>
         private MoveResult ShowLevelSet()
         {
@@ -91,7 +91,7 @@ namespace GameLogic
                 var open = GameplayHelper.IsSublevelOpen(ProfileManager, settingsManager, levelNumber);
                 var starCount = profile.GetStarCount(levelNumber);
                 var openKey = "open_" + LevelIndex + "_" + sublevel;
-                var shownOpen = firstView ? open : profile.ShownList.Contains(openKey);
+                var shownOpen = open && (firstView || profile.ShownList.Contains(openKey));
                 var shownStarCount = firstView ? starCount : Enumerable.Range(1, 3).Count(star => profile.ShownList.Contains("star_" + LevelIndex + "_" + sublevel + "_" + star));
 
                 var levelBoxGui = LevelBoxContainerGui.LevelBoxGuiArray[sublevel];
@@ -122,7 +122,7 @@ namespace GameLogic
 
             var nextOpen = !RightArrowLocked();
             var nextKey = "set_" + LevelIndex.Plus(1);
-            var shownNextOpen = firstView ? nextOpen : profile.ShownList.Contains(nextKey);
+            var shownNextOpen = nextOpen && (firstView || profile.ShownList.Contains(nextKey));
             LevelArrowPanelGui.SetLockVisible(!shownNextOpen);
             if (nextOpen && !shownNextOpen)
             {
