@@ -146,7 +146,7 @@ namespace Tests
             PlayerLoop.RunFrames(2);
         }
 
-        static void BuildMainMenu()
+        public static void BuildMainMenu()
         {
             foreach (var path in new[]
             {
@@ -186,6 +186,22 @@ namespace Tests
             foreach (var index in SetInfoHelper.ProfileSet)
             {
                 Make("ProfilePanelGui/MainProfilePanel/ProfileButton_" + index + "/Text").transform.parent.gameObject.AddComponent<ProfileButtonMono>();
+            }
+        }
+
+        /// <summary>
+        /// Left Ctrl + Left Shift + S, held for a frame.
+        /// </summary>
+        public static void SwitchSuperCheats()
+        {
+            foreach (var key in new[] { KeyCode.LeftControl, KeyCode.LeftShift, KeyCode.S })
+            {
+                Input.SetKey(key, true);
+            }
+            PlayerLoop.RunFrames(1);
+            foreach (var key in new[] { KeyCode.LeftControl, KeyCode.LeftShift, KeyCode.S })
+            {
+                Input.SetKey(key, false);
             }
         }
 

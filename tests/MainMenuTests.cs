@@ -291,6 +291,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ResettingAllProfilesByCheatEntersTheMenuAgainAskingForAProfile()
+        {
+            EnterWithProfile("Alice");
+            Game.SwitchSuperCheats();
+            GUILayout.QueueButton("Reset all profiles");
+            Frames(1);
+            Game.RunUntilScene("mainMenuState");
+            Game.BuildMainMenu();
+            Frames(30);
+            Assert.Null(Game.Data.ProfileManager.CurrentProfile);
+            Assert.True(Game.Get(NameRequestPanel + "NameInputField").activeInHierarchy);
+            Assert.Equal("Player", Game.Get(NameRequestPanel + "NameInputField").GetComponent<InputField>().text);
+        }
+
+        [Fact]
         public void TheDeveloperProfileOffersTheEditorAndResetPurchase()
         {
             EnterWithProfile("superdevplayer");

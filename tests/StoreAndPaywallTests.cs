@@ -76,15 +76,7 @@ namespace Tests
         public void TheTestMenuIsReachedFromTheSuperCheatPanelAndEntersEachState()
         {
             MainMenuTests.EnterWithProfile("Alice");
-            foreach (var key in new[] { KeyCode.LeftControl, KeyCode.LeftShift, KeyCode.S })
-            {
-                Input.SetKey(key, true);
-            }
-            PlayerLoop.RunFrames(1);
-            foreach (var key in new[] { KeyCode.LeftControl, KeyCode.LeftShift, KeyCode.S })
-            {
-                Input.SetKey(key, false);
-            }
+            Game.SwitchSuperCheats();
             Press("Test menu");
             Game.RunUntilScene("testMenuState");
 

@@ -39,14 +39,12 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// Draws the state's cheat buttons while cheats are on.
+        /// Draws the state's cheat buttons while cheats are on; true when a cheat changed what the
+        /// state shows.
         /// </summary>
-        public void OnGui(State state)
+        public bool OnGui(State state)
         {
-            if (CheatEnabled)
-            {
-                state.OnCheatGui();
-            }
+            return CheatEnabled && state.OnCheatGui();
         }
     }
 }

@@ -40,6 +40,7 @@ namespace GameLogic
         private StateVisibleGui StateVisibleGui;
 
         private StateConstructor NextStateConstructor = null;
+        private StateConstructor CurrentStateConstructor;
         private StateVisibleGui NextStateVisibleGui;
 
         private DialoguePanelGui DialoguePanelGui;
@@ -215,7 +216,12 @@ namespace GameLogic
             if (Phase == StateMachinePhase.ProcessState)
             {
                 State.OnGui();
-                StateMachineData.CheatManager.OnGui(State);
+                // A cheat that changed what the state shows, and started no other state, has the
+                // state entered again as its Set…State entered it.
+                if (StateMachineData.CheatManager.OnGui(State) && Phase == StateMachinePhase.ProcessState)
+                {
+                    SetState(CurrentStateConstructor, StateVisibleGui, SceneToLoad, SceneToMerge);
+                }
             }
         }
 
@@ -326,6 +332,7 @@ namespace GameLogic
             // overwritten afterwards.
             this.NextStateConstructor = null;
             State = nextStateConstructor();
+            CurrentStateConstructor = nextStateConstructor;
             StateVisibleGui = this.NextStateVisibleGui;
 
             StateMachineData.LogMessager.Log(LogMessageType.StateMachine, "Enter nextStateConstructor", State.Name);
