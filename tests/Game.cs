@@ -153,10 +153,7 @@ namespace Tests
                 "Canvas", "GreetingPanel/GreetingText", "MainPanelGui/ProfileButton", "MainPanelGui/StoreButton/AttentionIcon",
                 "MainPanelGui/PlayButton", "MainPanelGui/HelpButton", "MainPanelGui/SettingsButton", "MainTopRightPanelGui/CloseButton",
                 "ZtmPanelGui", "BlackZtmPanelGui", "LogoPersPanelGui", "PersPanel", "LogoPanel", "LogoText",
-                "HelpPanelGui/InfoPanel/CenterPanel/CaptionFrame/Caption", "HelpPanelGui/InfoPanel/OkButton",
-                "HelpPanelGui/LeftPanel/LeftButton", "HelpPanelGui/RightPanel/RightButton",
-                "DifficultyPanelGui/CaptionFrame/Caption", "DifficultyPanelGui/NormalDescription", "DifficultyPanelGui/ExpertDescription",
-                "DifficultyPanelGui/OkButton", "ProfilePanelGui/MainProfilePanel/CaptionFrame/Caption",
+                "ProfilePanelGui/MainProfilePanel/CaptionFrame/Caption",
                 "ProfilePanelGui/MainProfilePanel/CreateButton/Text", "ProfilePanelGui/MainProfilePanel/RemoveButton/Text",
                 "ProfilePanelGui/MainProfilePanel/OkButton", "ProfilePanelGui/NameRequestPanel/CaptionFrame2/Caption2",
                 "ProfilePanelGui/NameRequestPanel/NameInputField/Placeholder", "ProfilePanelGui/NameRequestPanel/NameOkButton",
@@ -165,21 +162,7 @@ namespace Tests
             {
                 Make(path);
             }
-            foreach (var radioButton in new[] { "DifficultyPanelGui/NormalButton", "DifficultyPanelGui/ExpertButton" })
-            {
-                Make(radioButton + "/DotFrame/DotIcon");
-                Make(radioButton + "/Text");
-            }
             BuildSettingsPanel();
-            for (int page = 1; page <= HelpPageSet.PageCount; page++)
-            {
-                Make("HelpPanelGui/InfoPanel/PageDot_" + page + "/State1");
-                Make("HelpPanelGui/InfoPanel/PageDot_" + page + "/State2");
-                for (int panel = 1; panel <= 4; panel++)
-                {
-                    Make("HelpPanelGui/InfoPanel/Page_" + page + "/Panel" + panel + "/Text");
-                }
-            }
             var mainProfilePanel = Get("ProfilePanelGui/MainProfilePanel");
             mainProfilePanel.AddComponent<SpriteReferenceMono>().SpriteList.AddRange(new[] { Resources.Load<Sprite>("09_008"), Resources.Load<Sprite>("09_019") });
             mainProfilePanel.AddComponent<ColorListMono>().ColorList.AddRange(new[] { new Color(0.5f, 0.5f, 0.5f), new Color(1, 1, 1) });
@@ -205,8 +188,35 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The settings panel with the help and difficulty windows it opens.
+        /// </summary>
         public static void BuildSettingsPanel()
         {
+            foreach (var path in new[]
+            {
+                "HelpPanelGui/InfoPanel/CenterPanel/CaptionFrame/Caption", "HelpPanelGui/InfoPanel/OkButton",
+                "HelpPanelGui/LeftPanel/LeftButton", "HelpPanelGui/RightPanel/RightButton",
+                "DifficultyPanelGui/CaptionFrame/Caption", "DifficultyPanelGui/NormalDescription", "DifficultyPanelGui/ExpertDescription",
+                "DifficultyPanelGui/OkButton"
+            })
+            {
+                Make(path);
+            }
+            foreach (var radioButton in new[] { "DifficultyPanelGui/NormalButton", "DifficultyPanelGui/ExpertButton" })
+            {
+                Make(radioButton + "/DotFrame/DotIcon");
+                Make(radioButton + "/Text");
+            }
+            for (int page = 1; page <= HelpPageSet.PageCount; page++)
+            {
+                Make("HelpPanelGui/InfoPanel/PageDot_" + page + "/State1");
+                Make("HelpPanelGui/InfoPanel/PageDot_" + page + "/State2");
+                for (int panel = 1; panel <= 4; panel++)
+                {
+                    Make("HelpPanelGui/InfoPanel/Page_" + page + "/Panel" + panel + "/Text");
+                }
+            }
             foreach (var path in new[] { "OkButton", "SoundSlider/Button", "MusicSlider/Button", "SoundCaption", "MusicCaption", "CaptionFrame/Caption" })
             {
                 Make("SettingsPanelGui/Panel/" + path);

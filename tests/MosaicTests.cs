@@ -189,6 +189,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSettingsPanelsInstructionAndDifficultyOpenTheirWindowsAndReturnToIt()
+        {
+            EnterMosaic(2);
+            ClickButton("SettingsButton");
+            PlayerLoop.RunFrames(30);
+            Game.Click("SettingsPanelGui/Panel/InstructionButton");
+            PlayerLoop.RunFrames(30);
+            Assert.True(Game.Get("HelpPanelGui/InfoPanel").activeSelf);
+            Assert.False(Game.Get("SettingsPanelGui").activeSelf);
+            Game.Click("HelpPanelGui/InfoPanel/OkButton");
+            PlayerLoop.RunFrames(30);
+            Assert.False(Game.Get("HelpPanelGui/InfoPanel").activeSelf);
+            Assert.True(Game.Get("SettingsPanelGui").activeSelf);
+
+            Game.Click("SettingsPanelGui/Panel/DifficultyButton");
+            PlayerLoop.RunFrames(30);
+            Assert.True(Game.Get("DifficultyPanelGui").activeSelf);
+            Game.Click("DifficultyPanelGui/ExpertButton");
+            Game.Click("DifficultyPanelGui/OkButton");
+            PlayerLoop.RunFrames(30);
+            Assert.Equal(GameplayMode.Expert, Game.Data.ProfileManager.CurrentProfile.GameplayMode);
+            Assert.True(Game.Get("SettingsPanelGui").activeSelf);
+        }
+
+        [Fact]
         public void TheSettingsPanelsBackLeavesForTheLevelMenu()
         {
             EnterMosaic(2);

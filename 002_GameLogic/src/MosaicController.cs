@@ -12,7 +12,7 @@ namespace GameLogic
     /// each move changed, charges and uses the bonuses, and at the end shows the picture, gives the
     /// stars and leaves. With autoComplete the line solver plays, a move a frame.
     /// </summary>
-    public class MosaicController : MosaicGridCanvas.IListener, SettingsPanelGui.IListener
+    public class MosaicController : MosaicGridCanvas.IListener, SettingsPanelGui.IListener, HelpPanelGui.IListener, DifficultyPanelGui.IListener
     {
         /// <summary>
         /// Seconds a bonus takes to charge, by its level.
@@ -36,6 +36,8 @@ namespace GameLogic
         private readonly MosaicGridManager MosaicGridManager;
         private readonly LightController LightController;
         private readonly SettingsPanelGui SettingsPanelGui;
+        private readonly HelpPanelGui HelpPanelGui;
+        private readonly DifficultyPanelGui DifficultyPanelGui;
         private readonly BotController BotController;
         private readonly StateMachineData StateMachineData;
         private readonly IStateMachine StateMachine;
@@ -55,7 +57,8 @@ namespace GameLogic
 
         public MosaicController(LevelPair levelPair, bool autoComplete, bool fromEditor, MosaicSceneHierarchy mosaicSceneHierarchy,
             MosaicEyeController mosaicEyeController, LevelProgress levelProgress, MosaicGridManager mosaicGridManager,
-            Dictionary<BonusType, BonusLevelType> bonusLevel, SettingsPanelGui settingsPanelGui, StateMachineData stateMachineData, IStateMachine stateMachine)
+            Dictionary<BonusType, BonusLevelType> bonusLevel, SettingsPanelGui settingsPanelGui, HelpPanelGui helpPanelGui, DifficultyPanelGui difficultyPanelGui,
+            StateMachineData stateMachineData, IStateMachine stateMachine)
         {
             LevelPair = levelPair;
             AutoComplete = autoComplete;
@@ -65,6 +68,8 @@ namespace GameLogic
             MosaicGridManager = mosaicGridManager;
             BonusLevel = bonusLevel;
             SettingsPanelGui = settingsPanelGui;
+            HelpPanelGui = helpPanelGui;
+            DifficultyPanelGui = difficultyPanelGui;
             StateMachineData = stateMachineData;
             StateMachine = stateMachine;
 
@@ -124,6 +129,8 @@ namespace GameLogic
             MosaicEyeController.OnUpdate(elapse);
             MosaicGridManager.OnUpdate(elapse);
             SettingsPanelGui.OnUpdate(elapse);
+            HelpPanelGui.OnUpdate(elapse);
+            DifficultyPanelGui.OnUpdate(elapse);
 
             for (int i = FxObjectList.Count - 1; i >= 0; i--)
             {
@@ -261,15 +268,33 @@ namespace GameLogic
             StateMachineData.CursorManager.UseCustomCursor = customCursor;
         }
 
-        /// <summary>
-        /// The mosaic has no difficulty or help window.
-        /// </summary>
         public void OnSettingsDifficultyButtonClick()
         {
+            SettingsPanelGui.SetVisible(false);
+            DifficultyPanelGui.Show(StateMachineData.ProfileManager.CurrentProfile.GameplayMode);
         }
 
         public void OnSettingsInstructionButtonClick()
         {
+            SettingsPanelGui.SetVisible(false);
+            HelpPanelGui.Show();
+        }
+
+        public void OnHelpOkButtonClick()
+        {
+            HelpPanelGui.Hide();
+            SettingsPanelGui.SetVisible(true);
+        }
+
+        /// <summary>
+        /// The mode is stored in the profile; the level being played keeps the mode it started
+        /// with.
+        /// </summary>
+        public void OnDifficultyWindowClose(GameplayMode gameplayMode)
+        {
+            DifficultyPanelGui.SetVisible(false);
+            StateMachineData.ProfileManager.SetGameplayMode(gameplayMode);
+            SettingsPanelGui.SetVisible(true);
         }
 
         public void OnSettingsMainMenuButtonClick()

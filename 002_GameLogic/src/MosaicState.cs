@@ -30,12 +30,16 @@ namespace GameLogic
             var mosaicGridManager = new MosaicGridManager(stateMachineData.ResourceReferenceManager, stateMachine, mosaicSceneHierarchy,
                 levelPair.LevelData, levelProgress, stateMachineData.PaletteData, mosaicEyeController);
             var settingsPanelGui = SettingsPanelGui.Find(SettingsPanelGui.StateType.MainMenuBackButton, stateMachine, stateMachineData);
+            var helpPanelGui = HelpPanelGui.Find(stateMachine, stateMachineData);
+            var difficultyPanelGui = DifficultyPanelGui.Find(stateMachineData, stateMachine);
             BlackZtmlPanelGui = GameLogic.BlackZtmlPanelGui.Find();
 
             MosaicController = new MosaicController(levelPair, autoComplete, fromEditor, mosaicSceneHierarchy, mosaicEyeController, levelProgress,
-                mosaicGridManager, bonusLevel, settingsPanelGui, stateMachineData, stateMachine);
+                mosaicGridManager, bonusLevel, settingsPanelGui, helpPanelGui, difficultyPanelGui, stateMachineData, stateMachine);
             mosaicGridManager.SetListener(MosaicController);
             settingsPanelGui.SetListener(MosaicController);
+            helpPanelGui.SetListener(MosaicController);
+            difficultyPanelGui.SetListener(MosaicController);
         }
 
         public override void OnEnter(AnimationTriggerType closeButtonAnimation, AnimationTriggerType leftArrowButtonAnimation, AnimationTriggerType rightArrowButtonAnimation)
