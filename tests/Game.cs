@@ -135,9 +135,10 @@ namespace Tests
         /// Starts the game and gives the splash screen and the main menu their objects as their
         /// scenes load.
         /// </summary>
-        public static void EnterMainMenu()
+        public static void EnterMainMenu(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
         {
             Start();
+            Application.platform = platform;
             RunUntilScene("splashScreenState");
             Make("SplashScreenQuad");
             Make("SplashScreenZtm");

@@ -116,6 +116,17 @@ namespace Tests
         }
 
         [Fact]
+        public void OnAMobileTheCloseButtonStaysHiddenAfterTheFirstProfile()
+        {
+            Game.EnterMainMenu(RuntimePlatform.Android);
+            Game.Click(NameRequestPanel + "NameOkButton");
+            Frames(30);
+            Assert.NotNull(Game.Data.ProfileManager.CurrentProfile);
+            var animator = Game.Get("MainTopRightPanelGui").GetComponent<Animator>();
+            Assert.False(animator.GetBool("show") || animator.GetBool("showInstantly"));
+        }
+
+        [Fact]
         public void PlayAsksForTheDifficultyThenGoesToTheLevelMenu()
         {
             EnterWithProfile("Alice");

@@ -443,7 +443,7 @@ namespace GameLogic
             
             // Re-enters the menu so the new profile gets the full main view, keeping the close
             // button state it had on the first entry.
-            OnEnter(NeedClosePanel ? AnimationTriggerType.Show : AnimationTriggerType.ShowInstantly, 
+            OnEnter(NeedClosePanel ? AnimationTriggerType.Show : AnimationTriggerType.Hide, 
                     AnimationTriggerType.Hide,
                     AnimationTriggerType.Hide);
         }

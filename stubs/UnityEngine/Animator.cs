@@ -32,6 +32,15 @@ namespace UnityEngine
             Triggers.Add(id);
         }
 
+        /// <summary>
+        /// A bool parameter's value, or whether a trigger has been set (a test reads it).
+        /// </summary>
+        public bool GetBool(string name)
+        {
+            int id = StringToHash(name);
+            return Bools.TryGetValue(id, out bool value) ? value : Triggers.Contains(id);
+        }
+
         public void SetBool(int id, bool value)
         {
             Bools[id] = value;
