@@ -143,6 +143,8 @@ namespace Tests
             EnterEditor();
             Press("Heart");
             Game.Click("EditorPanel/PaletteButton");
+            var slotImage = Game.Get("PalettePanel/ColorButton_3").GetComponent<Image>();
+            Assert.Equal(Game.Data.PaletteData.GetColor(new Index1<PaletteSlot>(3)), slotImage.color);
             Game.Click("PalettePanel/ColorButton_3");
             Game.Get("PalettePanel/RedInputField").GetComponent<InputField>().text = "0.25";
             Game.Get("PalettePanel/GreenInputField").GetComponent<InputField>().text = "0.5";
@@ -152,6 +154,7 @@ namespace Tests
             var color = new PaletteData(new SystemResourceLoader(Application.streamingAssetsPath + "/"), Game.Data.ApplicationConfig.PaletteFile)
                 .GetColor(new Index1<PaletteSlot>(3));
             Assert.Equal((0.25f, 0.5f, 0.75f), (color.r, color.g, color.b));
+            Assert.Equal(color, slotImage.color);
         }
 
         [Fact]

@@ -78,9 +78,7 @@ namespace GameLogic
 
         private void RefreshButtonColor(Index1<PaletteSlot> index1)
         {
-            // This tints the Set button, not the slot button, so it shows the colour of the slot
-            // last refreshed.
-            SetButton.SetImageColor(PaletteData.GetColor(index1));
+            ColorButton.Get(index1).SetImageColor(PaletteData.GetColor(index1));
         }
 
         public void OnSetColorButtonClick()
