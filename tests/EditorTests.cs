@@ -32,7 +32,7 @@ namespace Tests
         static void BuildScene()
         {
             Game.RunUntilScene("editorState");
-            foreach (var path in new[] { "EditorPanel/Selection", "EditorPanel/PaletteButton", "PalettePanel/Selection", "PalettePanel/SetColorButton",
+            foreach (var path in new[] { "EditorPanel/Selection", "EditorPanel/PaletteButton", "EditorPanel/EmptyColorButton", "PalettePanel/Selection", "PalettePanel/SetColorButton",
                                          "PalettePanel/SelectButton", "PalettePanel/CloseButton", "PalettePanel/RedInputField",
                                          "PalettePanel/GreenInputField", "PalettePanel/BlueInputField", "EditorGrid" })
             {
@@ -178,6 +178,26 @@ namespace Tests
             PlayerLoop.RunFrames(1);
             Assert.Equal(Game.Data.LevelDataBase.LevelList.Count, GUILayout.LastFrameLabels.Count(label => label.StartsWith("OK") || label.StartsWith("BAD")));
             Assert.Single(GUILayout.LastFrameLabels, label => label.StartsWith("BAD"));
+        }
+
+        [Fact]
+        public void PaintingAfterACheckClearsItsMarksAndTheEmptySlotErasesWithZeroCounters()
+        {
+            EnterEditor();
+            Press("Kite");
+            Game.Click("EditorPanel/ColorButton_1");
+            Press("CHECK");
+            Assert.Equal(4, CellsShown("CellMistakePref"));
+            Paint(0, 0, 0);
+            Assert.Equal(0, CellsShown("CellMistakePref"));
+
+            Game.Click("EditorPanel/EmptyColorButton");
+            Paint(2, 0, 0);
+            Assert.Equal(LevelColorSlot.EmptyColor(), Game.Data.LevelDataBase.Get(Number(6, 1)).LevelData.Get(new Index2<LevelGrid>(2, 0)));
+            var grid = Game.Get("EditorGrid").transform;
+            var counters = Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).gameObject).Where(child => child.name == "EditorGroupCounterPref(Clone)").ToList();
+            Assert.Equal(10, counters.Count);
+            Assert.All(counters, counter => Assert.Equal("0", counter.GetComponent<Text>().text));
         }
 
         [Fact]

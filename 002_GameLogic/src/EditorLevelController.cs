@@ -192,6 +192,7 @@ namespace GameLogic
 
                             EditorGridManager.RefreshCells();
                             RefreshGroupCounter();
+                            RefreshUnknown();
                         }
                         else if (GameplayHelper.NotEmptyColor(EditorPanelGui.SelectedColorButtonIndex)
                                  &&
@@ -205,6 +206,7 @@ namespace GameLogic
 
                             EditorGridManager.RefreshCells();
                             RefreshGroupCounter();
+                            RefreshUnknown();
                         }
                     }
 
@@ -221,6 +223,7 @@ namespace GameLogic
 
                         EditorGridManager.RefreshCells();
                         RefreshGroupCounter();
+                        RefreshUnknown();
                     }
                 }
             }

@@ -6,7 +6,8 @@ namespace GameLogic
 {
     /// <summary>
     /// The editor's panel: a button for each of the level's colour slots, tinted with its palette
-    /// colour, with a selection mark on the selected one, and the palette button.
+    /// colour, and one for the empty slot, with a selection mark on the selected one, and the
+    /// palette button.
     /// </summary>
     public class EditorPanelGui : GameObjectGui
     {
@@ -19,6 +20,7 @@ namespace GameLogic
         private readonly PaletteData PaletteData;
         private readonly GameObjectGui Selection;
         private readonly Array1<LevelColorSlot, ButtonGui> ColorButton;
+        private readonly ButtonGui EmptyColorButton;
         private readonly ButtonGui PaletteButton;
 
         public Index1<LevelColorSlot> SelectedColorButtonIndex { get; private set; }
@@ -28,6 +30,7 @@ namespace GameLogic
             PaletteData = paletteData;
             Selection = new GameObjectGui(GetChild("Selection"));
             PaletteButton = new ButtonGui(GetChild("PaletteButton"));
+            EmptyColorButton = new ButtonGui(GetChild("EmptyColorButton"));
             ColorButton = new Array1<LevelColorSlot, ButtonGui>(SetInfoHelper.LevelColorSlot);
             foreach (var index in ColorButton.TraverseIndex())
             {
@@ -47,13 +50,15 @@ namespace GameLogic
                 var indexLocal = index;
                 ColorButton[index].SetClickAction(() => listener.OnColorButtonClick(indexLocal), SoundType.Wipe);
             }
+            EmptyColorButton.SetClickAction(() => listener.OnColorButtonClick(LevelColorSlot.EmptyColor()), SoundType.Wipe);
             PaletteButton.SetClickAction(listener.OnPaletteButtonClick, SoundType.Wipe);
         }
 
         public void OnColorButtonClick(Index1<LevelColorSlot> index)
         {
             SelectedColorButtonIndex = index;
-            Selection.SetVirtualPosition(ColorButton[index].GetVirtualPosition());
+            var button = GameplayHelper.IsEmptyColor(index) ? EmptyColorButton : ColorButton[index];
+            Selection.SetVirtualPosition(button.GetVirtualPosition());
         }
 
         public void SetButtonColor(Index1<LevelColorSlot> index, Index1<PaletteSlot> paletteSlotIndex)
