@@ -21,11 +21,13 @@ namespace Tests
             Assert.Equal(Vector3.zero, position.Current);
 
             var color = new VersionColor();
-            color.Set(new Color(0, 0, 0, 0));
-            Assert.False(color.Changed);
             color.Set(new Color(1, 0, 0));
             Assert.True(color.Changed);
             Assert.Equal(new Color(1, 0, 0), color.CurrentValue);
+            color.Set(new Color(1, 0, 0));
+            Assert.False(color.Changed);
+            color.Set(new Color(0, 0, 0, 0));
+            Assert.True(color.Changed);
         }
 
         [Fact]

@@ -17,12 +17,6 @@ namespace Utils {
 		
 
 		public void Set(Color value) {
-			// Fresh versions each call mean Changed compares against defaults, not the previous
-			// colour.
-			RVersion = new VersionFloat01();
-			GVersion = new VersionFloat01();
-			BVersion = new VersionFloat01();
-			AVersion = new VersionFloat01();
 			RVersion.Set(value.r);
 			GVersion.Set(value.g);
 			BVersion.Set(value.b);
