@@ -31,6 +31,10 @@ namespace Tests
             Assert.Equal("Extra life", dataBase.ItemTable[2].GetCaption());
             Assert.Equal("First steps", dataBase.AchievementTable[1].GetCaption());
             Assert.Equal(new[] { "1" }, dataBase.AchievementTable[1].LevelNumber);
+
+            var folder = LocalizationTests.NewFolder();
+            File.WriteAllText(folder + "GlobalConstantTable.txt", "{\"1\": {\"Id\": 1, \"Name\": \"Speed\", \"Type\": 0, \"Value\": \"1.5\"}}");
+            Assert.Equal(1.5f, new DataBase("", new SystemResourceLoader(folder), true).GetGlobalConstant(default).GetFloat());
         }
 
         [Fact]

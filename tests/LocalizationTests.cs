@@ -8,7 +8,7 @@ namespace Tests
 {
     public class LocalizationTests
     {
-        static string NewFolder()
+        internal static string NewFolder()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(folder);
@@ -51,6 +51,7 @@ namespace Tests
             var saved = LocalizationHelper.LoadFromXml(loader, "saved.xml", dataBase);
             Assert.Equal("Хорошо", saved[1].LocalizedTextTable.Text[Language.RuBigfish]);
             Assert.Equal(LocalizedTextType.Close, saved[7].LocalizedTextTable.LocalizedTextType);
+            Assert.Equal("Close", saved[7].LocalizedTextTable.Name);
             Assert.Equal(LocalizationHelper.Status.Changed, saved[7].Status);
             Assert.Equal(LocalizationHelper.Status.NoChange, saved[1].Status);
 

@@ -121,7 +121,6 @@ namespace DataBaseLib
             rootNode.AppendChild(textElem);
 
             textElem.SetAttribute(IdAttribute, table.Id.ToString());
-            // LoadXmlRecord never reads name back, so records loaded from XML have no Name.
             textElem.SetAttribute(NameAttribute, table.Name);
             // The type is stored as its integer value, which LoadXmlRecord parses back.
             textElem.SetAttribute(TypeAttribute, ((int)table.LocalizedTextType).ToString());
@@ -186,6 +185,7 @@ namespace DataBaseLib
                     {
                         DataBase = dataBase,
                         Id = id,
+                        Name = textNode.GetAttribute(NameAttribute),
                         LocalizedTextType = type,
                         Text = new Dictionary<Language, string>()
                     }
