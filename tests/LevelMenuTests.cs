@@ -127,6 +127,7 @@ namespace Tests
             Game.Data.ProfileManager.CompleteSublevel(Number(1, 1), 2);
             Enter();
             Assert.True(Locked(1, 2));
+            Assert.Equal(0f, Box(1, 1).GetChild("Lenta").GetChild("Star2").GetComponent<CanvasGroup>().alpha);
             Wait(5);
             Assert.False(Locked(1, 2));
             Assert.Equal(1f, Box(1, 1).GetChild("Lenta").GetChild("Star2").GetComponent<CanvasGroup>().alpha);

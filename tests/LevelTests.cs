@@ -150,6 +150,13 @@ namespace Tests
                 Assert.True(levelProgress.ColorProgressList.Get(Color(0)).CellDot.Get(Cell(0, 1)));
                 Assert.Equal(!expert, levelProgress.ColorProgressList.Get(Color(0)).CellMistake.Get(Cell(0, 1)));
                 Assert.Equal(expert ? 0 : 1, profile.Mistakes);
+                if (expert)
+                {
+                    // Dots on cells 1 and 5 leave the row's two groups of 2 no room: the solver
+                    // reports the contradiction instead of reading past the row's end.
+                    Play(levelProgress, 0, 5, 0, ClickMode.SetDot);
+                    Assert.Throws<Exception>(() => new BotController(levelProgress).CalcRow(Color(0), new Index1<LevelRow>(0)));
+                }
             }
         }
 

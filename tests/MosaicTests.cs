@@ -171,6 +171,31 @@ namespace Tests
         }
 
         [Fact]
+        public void ACellShowsOnlyItsEmptySpriteAtFirstEachBlastMoveHasItsOwnTrailAndDestroyRemovesAll()
+        {
+            Game.Reset();
+            BuildPrefabs();
+            var grid = new GameObject("Grid").transform;
+            var cell = new MosaicCellRender(new ResourceReferenceManager(), new Index2<LevelGrid>(0, 0), new MosaicEyeController(), grid.gameObject);
+            Assert.Equal(new[] { "CellEmptyPref(Clone)" }, Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(child => child.gameObject.activeSelf).Select(child => child.name));
+
+            // The second move starts while the first one's trail still fades, then after it is gone.
+            foreach (var pause in new[] { 0.5f, 2f })
+            {
+                cell.BlastMoveColor(new Index2<LevelGrid>(1, 1), new Index1<PaletteSlot>(0), new Color(1, 0, 0), Vector3.zero);
+                cell.OnUpdate(0, 1.5f, Vector2.zero, false);
+                cell.OnUpdate(0, pause, Vector2.zero, false);
+                cell.BlastMoveColor(new Index2<LevelGrid>(1, 1), new Index1<PaletteSlot>(0), new Color(1, 0, 0), Vector3.zero);
+                cell.OnUpdate(0, 0.1f, Vector2.zero, false);
+                Assert.True(cell.TrailGameObject);
+                Assert.NotNull(cell.TrailGameObject.transform.parent);
+            }
+
+            cell.Destroy();
+            Assert.Equal(0, grid.childCount);
+        }
+
+        [Fact]
         public void FromTheEditorTheEndReturnsThereAndRewardsNothing()
         {
             var levelPair = EnterMosaic(1, false, true);

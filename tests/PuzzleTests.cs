@@ -193,6 +193,12 @@ namespace Tests
                 Click(pair.Last(), 150);
             }
             ClaimTheWin();
+
+            var progress = new Puzzle2Progress(new System.Random(1), (Puzzle2StartSettings)PuzzleHelper.GetPuzzleStartSetting(Game.Data.DataBase.PuzzleTable[2], PuzzleNumber.Level));
+            var firstCard = progress.Array.TraverseIndex().First();
+            progress.Open(firstCard);
+            var failProcesses = progress.Open(progress.Array.TraverseIndex().First(card => progress.Array[card] != progress.Array[firstCard])).TraverseFxProcess().ToList();
+            Assert.False(failProcesses[1].CanStart());
         }
 
         [Fact]
@@ -227,6 +233,9 @@ namespace Tests
             var stuck = Enumerable.Range(0, 6).First(cell => cell != start[5] && !Near(cell, start[5]));
             var neighbour = Enumerable.Range(0, 6).First(cell => Near(cell, stuck) && cell != start[5]);
             Drag(collider(stuck).transform.position, collider(neighbour).transform.position);
+            Assert.Equal(start, layout());
+            Drag(collider(Enumerable.Range(0, 6).First(cell => Near(cell, start[5]))).transform.position, new Vector3(100, 100, 0));
+            Click(collider(start[5]), 60);
             Assert.Equal(start, layout());
 
             var path = Solve(start, cells => Enumerable.Range(0, 6).Where(cell => Near(cell, cells[5])).Select(cell =>

@@ -128,6 +128,8 @@ namespace Tests
             {
                 sounds.Play(soundType);
             }
+            Assert.EndsWith("positive", sounds.Play(SoundType.CorrectAnswer).AudioSource.clip.name);
+            Assert.EndsWith("negative", sounds.Play(SoundType.WrongAswer).AudioSource.clip.name);
             var preview = sounds.Play(SoundType.MenuSetSoundVolume);
             sounds.OnUpdate(0);
             Assert.True(preview.AudioSource.isPlaying);

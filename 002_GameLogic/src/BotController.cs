@@ -366,8 +366,9 @@ namespace GameLogic
 			
 			foreach (var positionSublist in positionList.TraverseSublist())
 			{
-				// Every cell the group would cover must be unknown or already this colour.
-				var notException1 = Helper.Traverse(currentGroupLength).All(i => lineCellInfo.CellUnknown(positionSublist.GetHead(i)) || CompareHelper.IsEqual(lineCellInfo.CellColor(positionSublist.GetHead(i)), colorIndex));
+				// Every cell the group would cover must be unknown or already this colour, and the
+				// line must still hold the whole group.
+				var notException1 = positionSublist.GetLength() >= currentGroupLength && Helper.Traverse(currentGroupLength).All(i => lineCellInfo.CellUnknown(positionSublist.GetHead(i)) || CompareHelper.IsEqual(lineCellInfo.CellColor(positionSublist.GetHead(i)), colorIndex));
 				// The cell right after the group must not be this colour, or the group would be
 				// longer; the line end also satisfies this.
 				var notException2 = positionSublist.GetLength() <= currentGroupLength || lineCellInfo.CellUnknown(positionSublist.GetHead(currentGroupLength)) || CompareHelper.NotEqual(lineCellInfo.CellColor(positionSublist.GetHead(currentGroupLength)), colorIndex);

@@ -674,11 +674,14 @@ namespace GameLogic
                         "SORT",
                         GUILayout.Width(150f)))
                     {
-                        // Sorting reorders the colour slots, so the slot buttons and the cells are
-                        // both redrawn afterwards.
+                        // Sorting reorders the colour slots, so the last check's result is dropped
+                        // and the slot buttons and the cells are both redrawn afterwards.
+                        LevelCheck = null;
+                        LevelProgress = null;
                         LevelPair.LevelData.SortColor();
                         RefreshButtonColor();
                         EditorGridManager.RefreshCells();
+                        RefreshUnknown();
                     }
                 }
 

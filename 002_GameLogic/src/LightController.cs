@@ -54,11 +54,11 @@ namespace GameLogic
             ColumnLightGameObject2.transform.SetParent(gridGameObject.transform);
             SpriteRenderer[3] = ColumnLightGameObject2.GetComponent<SpriteRenderer>();
 
-            // Every strip starts hidden except ColumnLightGameObject2, which stays visible until
-            // the first Set or Hide.
+            // Every strip starts hidden until the first Set.
             RowLightGameObject1.SetActive(false);
             RowLightGameObject2.SetActive(false);
             ColumnLightGameObject1.SetActive(false);
+            ColumnLightGameObject2.SetActive(false);
         }
 
         public void SetColor(Color color)

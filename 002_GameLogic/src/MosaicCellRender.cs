@@ -85,6 +85,7 @@ namespace GameLogic
             CellDotEmptyGameObject.transform.SetParent(gridGameObject.transform);
             CellDotEmptyGameObject.transform.localPosition = CurrentPositionEmpty;
             CellDotEmptyGameObject.transform.localScale = RenderHelper.FloatToScale(1);
+            CellDotEmptyGameObject.SetActive(false);
 
             CellMistakeGameObject = RenderHelper.CreateGameObject("Gameplay/CellMistakePref");
             CellMistakeGameObject.transform.SetParent(gridGameObject.transform);
@@ -273,12 +274,15 @@ namespace GameLogic
 
         public void Destroy()
         {
-            // Only the empty and colour objects are destroyed here; the Destroyed flag stops a
-            // second call from destroying them again.
+            // All five objects are destroyed here; the Destroyed flag stops a second call from
+            // destroying them again.
             if (!Destroyed)
             {
                 RenderHelper.DestroyGameObject(CellEmptyGameObject);
                 RenderHelper.DestroyGameObject(CellColorGameObject);
+                RenderHelper.DestroyGameObject(CellDotGameObject);
+                RenderHelper.DestroyGameObject(CellDotEmptyGameObject);
+                RenderHelper.DestroyGameObject(CellMistakeGameObject);
                 Destroyed = true;
             }
         }
@@ -442,10 +446,16 @@ namespace GameLogic
 
         /// <summary>
         /// Only one trail exists at a time. It is attached to whichever object is moving: colour or
-        /// dot.
+        /// dot. A trail still fading from the last move goes now, so each move gets its own.
         /// </summary>
         private void CreateTrail()
         {
+            if (NeedDestroyTrail)
+            {
+                RenderHelper.DestroyGameObject(TrailGameObject);
+                TrailGameObject = null;
+                NeedDestroyTrail = false;
+            }
             if (TrailGameObject == null)
             {
                 TrailGameObject = RenderHelper.CreateGameObject("Forge3d/trail_017_instance");

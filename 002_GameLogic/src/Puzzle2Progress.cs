@@ -142,6 +142,7 @@ namespace GameLogic
                     var open = moveResult.Add(new OpenPuzzleFxProcess(coord));
                     var timeout = moveResult.Add(new TimeoutFxProcess(1f, FxProcess.GroupType.PuzzleSimple));
                     var fail = moveResult.Add(new ClosePuzzleFxProcess(failList));
+                    timeout.StartAfter(open);
                     fail.StartAfter(timeout);
                     break;
             }

@@ -118,11 +118,16 @@ namespace GameLogic
 					}
 					else
 					{
-						// Releasing the button anywhere over a tile ends the drag. Input is
-						// ignored while the pointer is over no tile.
+						// Releasing the button anywhere over a tile ends the drag.
 						Drag = false;
 						GridManager.HideSelection();
 					}
+			}
+			else if (Drag && !Input.GetMouseButton(0))
+			{
+				// Releasing it over no tile ends the drag too.
+				Drag = false;
+				GridManager.HideSelection();
 			}
 		}
 

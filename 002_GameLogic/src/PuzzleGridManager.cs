@@ -78,8 +78,8 @@ namespace GameLogic
         public Vector3 GetMousePosition(Camera camera, float z)
         {
             Ray ray = camera.ScreenPointToRay(Input.mousePosition);
-            Vector3 screenPosition = new Vector3(ray.origin.x, ray.origin.y, 0);
-            return WorldToLocalMatrix * (Vector4)screenPosition;
+            Vector4 screenPosition = new Vector4(ray.origin.x, ray.origin.y, 0, 1);
+            return WorldToLocalMatrix * screenPosition;
         }
 
         /// <summary>

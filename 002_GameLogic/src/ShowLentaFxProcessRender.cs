@@ -25,9 +25,9 @@ namespace GameLogic
         public override void OnStartProcess()
         {
             LevelBoxGui levelBoxGui = LevelMenuFxController.LevelBoxContainerGui.LevelBoxGuiArray.Get(ShowLentaStateFxProcess.LevelNumber.Sublevel);
-            // The new count is set at once with no animation. Sparkles come later, at 0.35
+            // The old count is shown at once; the new one comes with the sparkles, at 0.35
             // seconds.
-            levelBoxGui.ShowStar(ShowLentaStateFxProcess.StarNewCount, false);
+            levelBoxGui.ShowStar(ShowLentaStateFxProcess.StarOldCount, false);
         }
 
         private void ShowSparcle()

@@ -127,8 +127,8 @@ namespace GameLogic
 
             InitSound(SoundType.QuestionShow, "QuestionShow", 1f, true, false);
             InitSound(SoundType.QuestionAnswered, "QuestionAnswered", 1f, true, false);
-            InitSound(SoundType.CorrectAnswer, "jingle_chime_19_negative", 1f, false, false);
-            InitSound(SoundType.WrongAswer, "jingle_chime_12_positive", 1f, false, false);
+            InitSound(SoundType.CorrectAnswer, "jingle_chime_12_positive", 1f, false, false);
+            InitSound(SoundType.WrongAswer, "jingle_chime_19_negative", 1f, false, false);
             InitSound(SoundType.Click, "ui_menu_button_click_24", 1f, false, false);
             InitSound(SoundType.Click2, "ui_menu_button_error_02", 1f, false, false);
             InitSound(SoundType.Click3, "ui_menu_button_error_05", 1f, false, false);
