@@ -131,9 +131,9 @@ namespace DataBaseLib
             {
                 // The child element name is the language code; a Language without a mapping
                 // throws.
-                var textElem2 = doc.CreateElement(ToString(pair.Key));
-                textElem2.SetAttribute(TextAttribute, pair.Value);
-                textElem.AppendChild(textElem2);
+                var languageElem = doc.CreateElement(ToString(pair.Key));
+                languageElem.SetAttribute(TextAttribute, pair.Value);
+                textElem.AppendChild(languageElem);
             }
         }
 
@@ -178,7 +178,7 @@ namespace DataBaseLib
                 if (!string.IsNullOrEmpty(statusString))
                     status = (Status)Enum.Parse(typeof(Status), statusString, true);
 
-                var text = new XmlRecord
+                var record = new XmlRecord
                 {
                     Status = status,
                     LocalizedTextTable = new LocalizedTextTable
@@ -191,17 +191,17 @@ namespace DataBaseLib
                     }
                 };
 
-                foreach (XmlElement textNode2 in textNode)
+                foreach (XmlElement languageNode in textNode)
                 {
-                    var language = textNode2.Name;
-                    var textString = textNode2.GetAttribute(TextAttribute);
+                    var language = languageNode.Name;
+                    var textString = languageNode.GetAttribute(TextAttribute);
 
                     // An unknown language element throws, and so does a language repeated inside
                     // one text, from Dictionary.Add.
-                    text.LocalizedTextTable.Text.Add(FromString(language), textString);
+                    record.LocalizedTextTable.Text.Add(FromString(language), textString);
                 }
 
-                return text;
+                return record;
             }
             catch (Exception ex)
             {
@@ -244,13 +244,13 @@ namespace DataBaseLib
         /// Languages absent from the import keep their old text. The old record's type and name are
         /// kept.
         /// </summary>
-        static void Merge(XmlRecord oldRecord1, XmlRecord newRecord2)
+        static void Merge(XmlRecord oldRecord, XmlRecord newRecord)
         {
-            oldRecord1.Status = newRecord2.Status;
+            oldRecord.Status = newRecord.Status;
 
-            foreach (var pair2 in newRecord2.LocalizedTextTable.Text)
+            foreach (var pair in newRecord.LocalizedTextTable.Text)
             {
-                oldRecord1.LocalizedTextTable.Text[pair2.Key] = pair2.Value;
+                oldRecord.LocalizedTextTable.Text[pair.Key] = pair.Value;
             }
         }
 
