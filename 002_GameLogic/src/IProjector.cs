@@ -11,6 +11,6 @@ namespace GameLogic
         Index1<T2> GetProj(Index2<T1> index);
         IndexDelta1<T2> GetProj(IndexDelta2<T1> index);
         void SetProj(ref Index2<T1> index, Index1<T2> proj);
-        void CopyProj(ref Index2<T1> index1, Index2<T1> index2);
+        void CopyProj(ref Index2<T1> target, Index2<T1> source);
     }
 }

@@ -67,21 +67,21 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// OK, Remove and the profile slots go to the outer listener. Create goes to listener2,
-        /// which opens the name request first.
+        /// OK, Remove and the profile slots go to the outer profileListener. Create goes to
+        /// listener, which opens the name request first.
         /// </summary>
-        public void SetListener(ProfilePanelGui.IListener listener1, IListener listener2)
+        public void SetListener(ProfilePanelGui.IListener profileListener, IListener listener)
         {
-            OkButton.SetClickAction(listener1.OnProfileOkButtonClick, SoundType.ButtonClick);
-            CreateButton.SetClickAction(listener2.OnProfileCreateButtonClick, SoundType.ButtonClick);
-            RemoveButton.SetClickAction(listener1.OnProfileRemoveButtonClick, SoundType.ButtonClick);
+            OkButton.SetClickAction(profileListener.OnProfileOkButtonClick, SoundType.ButtonClick);
+            CreateButton.SetClickAction(listener.OnProfileCreateButtonClick, SoundType.ButtonClick);
+            RemoveButton.SetClickAction(profileListener.OnProfileRemoveButtonClick, SoundType.ButtonClick);
 
             foreach (var index in ProfileButton.TraverseIndex())
             {
                 // Copying the index into a local gives each lambda its own slot instead of sharing
                 // one loop variable.
                 var indexLocal = index;
-                ProfileButton[indexLocal].SetClickAction(() => listener1.OnProfileProfileButtonClick(indexLocal), SoundType.ButtonClick);
+                ProfileButton[indexLocal].SetClickAction(() => profileListener.OnProfileProfileButtonClick(indexLocal), SoundType.ButtonClick);
             }
         }
 

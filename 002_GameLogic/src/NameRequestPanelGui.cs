@@ -45,14 +45,14 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// listener1 is kept for CheckPlayerName. listener2 gets the OK and close clicks, and OK
-        /// passes the field text as it is at click time.
+        /// profileListener is kept for CheckPlayerName. listener gets the OK and close clicks, and
+        /// OK passes the field text as it is at click time.
         /// </summary>
-        public void SetListener(ProfilePanelGui.IListener listener1, IListener listener2)
+        public void SetListener(ProfilePanelGui.IListener profileListener, IListener listener)
         {
-            Listener = listener1;
-            NameOkButton.SetClickAction(() => listener2.OnProfileNameOkButtonClick(NameInputField.Text), SoundType.ButtonClick);
-            NameCloseButton.SetClickAction(listener2.OnProfileNameCloseButtonClick, SoundType.ButtonClick);
+            Listener = profileListener;
+            NameOkButton.SetClickAction(() => listener.OnProfileNameOkButtonClick(NameInputField.Text), SoundType.ButtonClick);
+            NameCloseButton.SetClickAction(listener.OnProfileNameCloseButtonClick, SoundType.ButtonClick);
         }
 
         public override void OnUpdate(float elapse)

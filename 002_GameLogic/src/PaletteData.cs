@@ -39,17 +39,17 @@ namespace GameLogic
         private void Load()
         {
             string text = ResourceLoader.ReadAllText(Path);
-            StringParser s = new StringParser(text);
+            StringParser parser = new StringParser(text);
             foreach (var index1 in Color.TraverseIndex())
             {
                 // Slots are read in traversal order. The file must list them in that same order
                 // and with the same count, and the index appears in the token exactly as Save
                 // writes it.
-                s.ReadString(string.Format("{0}{1}", PaletteSlotToken, index1));
+                parser.ReadString(string.Format("{0}{1}", PaletteSlotToken, index1));
 
-                float valueR = s.ReadFloat();
-                float valueG = s.ReadFloat();
-                float valueB = s.ReadFloat();
+                float valueR = parser.ReadFloat();
+                float valueG = parser.ReadFloat();
+                float valueB = parser.ReadFloat();
                 // Alpha is not stored, so loaded colours get the Color default alpha of 1.
                 Color.Set(index1, new Color(valueR, valueG, valueB));
             }

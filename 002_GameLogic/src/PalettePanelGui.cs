@@ -59,11 +59,11 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            foreach (var b in ColorButton.TraverseWithIndex())
+            foreach (var pair in ColorButton.TraverseWithIndex())
             {
                 // The index is copied to a local so each lambda captures its own slot.
-                var index = b.Index;
-                b.Object.SetClickAction(() => listener.OnPaletteColorButtonClick(index), SoundType.Wipe);
+                var index = pair.Index;
+                pair.Object.SetClickAction(() => listener.OnPaletteColorButtonClick(index), SoundType.Wipe);
             }
             SetButton.SetClickAction(() => listener.OnPaletteSetColorButtonClick(), SoundType.Wipe);
             CloseButton.SetClickAction(() => listener.OnPaletteCloseButtonClick(), SoundType.Wipe);

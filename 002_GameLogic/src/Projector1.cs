@@ -35,9 +35,9 @@ namespace GameLogic
             index.Value1 = proj1.Value;
         }
 
-        public void CopyProj(ref Index2<T1> index1, Index2<T1> index2)
+        public void CopyProj(ref Index2<T1> target, Index2<T1> source)
         {
-            index1.Value1 = index2.Value1;
+            target.Value1 = source.Value1;
         }
     }
 }

@@ -34,9 +34,9 @@ namespace GameLogic
             index.Value2 = proj2.Value;
         }
 
-        public void CopyProj(ref Index2<T1> index1, Index2<T1> index2)
+        public void CopyProj(ref Index2<T1> target, Index2<T1> source)
         {
-            index1.Value2 = index2.Value2;
+            target.Value2 = source.Value2;
         }
     }
 }

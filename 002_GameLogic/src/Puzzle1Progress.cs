@@ -55,9 +55,9 @@ namespace GameLogic
             //Перемешивание
             foreach (var i in StartSettings.Iteration.Traverse())
             {
-                var a = list.GetRandom(random);
-                var b = list.GetRandom(random);
-                Array.Swap(a, b);
+                var firstCoord = list.GetRandom(random);
+                var secondCoord = list.GetRandom(random);
+                Array.Swap(firstCoord, secondCoord);
             }
         }
 
@@ -85,9 +85,8 @@ namespace GameLogic
         public MoveResult Move(Index2<RightCoord> coord)
         {
             // Needs a selected tile first. Callers check CanMove before calling Move.
-            Index2<RightCoord> a = SelectedTileCoord.Value;
-            Index2<RightCoord> b = coord;
-            Array.Swap(a, b);
+            Index2<RightCoord> selectedCoord = SelectedTileCoord.Value;
+            Array.Swap(selectedCoord, coord);
 
             // The selection is cleared before the completion check, so a finished board is left
             // with no tile selected.
@@ -99,7 +98,7 @@ namespace GameLogic
 
             // The pieces are read after the swap, so the effect gets the new contents of both
             // cells.
-            SwapPuzzleFxProcess swap = moveResult.Add(new SwapPuzzleFxProcess(a, b, Array.Get(a), Array.Get(b)));
+            SwapPuzzleFxProcess swap = moveResult.Add(new SwapPuzzleFxProcess(selectedCoord, coord, Array.Get(selectedCoord), Array.Get(coord)));
             // A one-second pause follows the swap animation.
             FxProcess timeout = moveResult.Add(new TimeoutFxProcess(1f, FxProcess.GroupType.PuzzleSimple));
             timeout.StartAfter(swap);
@@ -125,12 +124,7 @@ namespace GameLogic
         {
             // Compares each cell's coordinate, converted to picture space, with the piece it
             // holds.
-            return Array.TraverseWithIndex().All(pair =>
-            {
-                var index = pair.Index;
-
-                return index.ToOtherIndex<RealCoord>() == pair.Object;
-            });
+            return Array.TraverseWithIndex().All(pair => pair.Index.ToOtherIndex<RealCoord>() == pair.Object);
         }
     }
 }

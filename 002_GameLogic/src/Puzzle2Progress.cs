@@ -94,10 +94,10 @@ namespace GameLogic
             {
                 // Every open card holds the same picture, so comparing with the first one is
                 // enough.
-                var index = OpenedList[0];  
-                var index1 = Array[index];
-                var index2 = Array[coord];
-                if (index1 != index2)
+                var firstOpenedCoord = OpenedList[0];  
+                var openedImageIndex = Array[firstOpenedCoord];
+                var imageIndex = Array[coord];
+                if (openedImageIndex != imageIndex)
                 {
                     result = MoveResultType.Fail;
                 }

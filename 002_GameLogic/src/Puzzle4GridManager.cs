@@ -21,7 +21,7 @@ namespace GameLogic
 		{
 			// The collider grid copies the counts and start indices of the logical grid, so there
 			// is one fixed collider per board cell.
-			var realCoord3 = new RealCoord(
+			var colliderSetInfo = new RealCoord(
 				PuzzleProgress.SetInfoRight.Count1,
 				PuzzleProgress.SetInfoRight.Count2,
 				PuzzleProgress.SetInfoRight.StartIndex1,
@@ -31,7 +31,7 @@ namespace GameLogic
 				PuzzleProgress.SetInfoRight
 			);
 			PuzzleTileCollider = new Array2<RealCoord, Puzzle4TileColliderRender>(
-				realCoord3
+				colliderSetInfo
 			);
 			PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
 			PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreedColor;

@@ -50,35 +50,35 @@ namespace GameLogic
 			HoleArray = new Array1<HoleSetInfo, Index2<RealCoord>>(
 				new HoleSetInfo(hole)
 			);
-			foreach (var coordHole in HoleArray.TraverseIndex())
-				HoleArray[coordHole] =
-					new Index2<RealCoord>(SetInfoRight.Count1 - hole + coordHole.Value, SetInfoRight.Count2 - 1);
+			foreach (var holeIndex in HoleArray.TraverseIndex())
+				HoleArray[holeIndex] =
+					new Index2<RealCoord>(SetInfoRight.Count1 - hole + holeIndex.Value, SetInfoRight.Count2 - 1);
 			var list = HoleArray.TraverseIndex().ToList();
 			// Shuffling uses only legal hole moves from the solved layout, so the board is always
 			// solvable. Each iteration slides one hole up to 4 steps in one direction.
 			foreach (var iteration in Helper.Traverse(StartSettings.Iteration))
 			{
-				var coordHole = list.GetRandom(random);
+				var holeIndex = list.GetRandom(random);
 				var direction = random.Next(DirectionCount);
 				var continuation = random.Next(5);
 				var delta = GetDelta(direction);
 				foreach (var unused in Helper.Traverse(continuation))
 				{
-					var realCoord = HoleArray[coordHole];
-					var realCoord2 = realCoord.Plus(delta);
+					var holePosition = HoleArray[holeIndex];
+					var tilePosition = holePosition.Plus(delta);
 					// A run stops early at the board edge or at another hole.
-					if (SetInfoReal.InRange(realCoord2)
-						&& CanMove(realCoord2, realCoord))
+					if (SetInfoReal.InRange(tilePosition)
+						&& CanMove(tilePosition, holePosition))
 					{
 						Index2<RightCoord> unused1;
 						Index2<RightCoord> unused2;
-						Move2(
-							realCoord2,
-							realCoord,
+						SwapTileAndHole(
+							tilePosition,
+							holePosition,
 							out unused1,
 							out unused2
 						);
-						HoleArray[coordHole] = realCoord2;
+						HoleArray[holeIndex] = tilePosition;
 					}
 					else
 						break;
@@ -103,36 +103,36 @@ namespace GameLogic
 		/// <summary>
 		/// A move is legal only when a non-hole cell is next to a hole cell.
 		/// </summary>
-		public bool CanMove(Index2<RealCoord> realPosition1, Index2<RealCoord> realPosition2)
+		public bool CanMove(Index2<RealCoord> tilePosition, Index2<RealCoord> holePosition)
 		{
-			if (realPosition1.IsNear(realPosition2))
+			if (tilePosition.IsNear(holePosition))
 			{
-				var coord1 = HoleArray.FindIndex(i => i.IsEqual(realPosition1));
-				var coord2 = HoleArray.FindIndex(i => i.IsEqual(realPosition2));
+				var tileHole = HoleArray.FindIndex(i => i.IsEqual(tilePosition));
+				var hole = HoleArray.FindIndex(i => i.IsEqual(holePosition));
 				if (
-					coord1.IsNothing
-					&& coord2.IsJust
+					tileHole.IsNothing
+					&& hole.IsJust
 				)
 					return true;
 			}
 			return false;
 		}
 
-		public MoveResult Move(Index2<RealCoord> realPosition1, Index2<RealCoord> realPosition2)
+		public MoveResult Move(Index2<RealCoord> tilePosition, Index2<RealCoord> holePosition)
 		{
-			if (!CanMove(realPosition1, realPosition2))
+			if (!CanMove(tilePosition, holePosition))
 				throw new Exception();
-			Index2<RightCoord> rightCoord1;
-			Index2<RightCoord> rightCoord2;
-			Move2(
-				realPosition1,
-				realPosition2,
-				out rightCoord1,
-				out rightCoord2
+			Index2<RightCoord> tileRightCoord;
+			Index2<RightCoord> holeRightCoord;
+			SwapTileAndHole(
+				tilePosition,
+				holePosition,
+				out tileRightCoord,
+				out holeRightCoord
 			);
 			CheckComplete();
 			var moveResult = new MoveResult();
-			var movePuzzleFxProcess = moveResult.Add(new FifteenMovePuzzleFxProcess(rightCoord1, realPosition2));
+			var movePuzzleFxProcess = moveResult.Add(new FifteenMovePuzzleFxProcess(tileRightCoord, holePosition));
 			var timeoutFxProcess = moveResult.Add(new TimeoutFxProcess(0.3f, FxProcess.GroupType.PuzzleSimple));
 			timeoutFxProcess.StartAfter(movePuzzleFxProcess);
 
@@ -158,36 +158,36 @@ namespace GameLogic
 		{
 			foreach (var pair in Array.TraverseWithIndex())
 			{
-				var rightPosition1 = pair.Index;
-				var realPosition2 = rightPosition1.ToOtherIndex<RealCoord>();
+				var rightPosition = pair.Index;
+				var realPosition = rightPosition.ToOtherIndex<RealCoord>();
 				var fifteenMovePuzzleFxProcess = moveResult.Add(
-					new FifteenMovePuzzleFxProcess(rightPosition1, realPosition2)
+					new FifteenMovePuzzleFxProcess(rightPosition, realPosition)
 				);
 				fifteenMovePuzzleFxProcess.StartAfter(fxProcess);
 			}
 		}
 
 		/// <summary>
-		/// Swaps the tile and the hole between two cells. realPosition2 must be a hole, or this
+		/// Swaps the tile and the hole between two cells. holePosition must be a hole, or this
 		/// throws.
 		/// </summary>
-		private void Move2(
-			Index2<RealCoord> realPosition1,
-			Index2<RealCoord> realPosition2,
-			out Index2<RightCoord> rightPosition1,
-			out Index2<RightCoord> rightPosition2
+		private void SwapTileAndHole(
+			Index2<RealCoord> tilePosition,
+			Index2<RealCoord> holePosition,
+			out Index2<RightCoord> tileRightPosition,
+			out Index2<RightCoord> holeRightPosition
 		)
 		{
-			var coord = HoleArray.FindIndex(i => i.IsEqual(realPosition2));
-			if (coord.IsNothing)
+			var hole = HoleArray.FindIndex(i => i.IsEqual(holePosition));
+			if (hole.IsNothing)
 				throw new ImpossibleHappenException();
-			rightPosition1 = Array.FindIndex(i => i.IsEqual(realPosition1)).Value;
-			rightPosition2 = Array.FindIndex(i => i.IsEqual(realPosition2)).Value;
+			tileRightPosition = Array.FindIndex(i => i.IsEqual(tilePosition)).Value;
+			holeRightPosition = Array.FindIndex(i => i.IsEqual(holePosition)).Value;
 			// Both the tile map and the hole list are updated together, so IsHole stays in step
 			// with Array.
-			Array[rightPosition1] = realPosition2;
-			Array[rightPosition2] = realPosition1;
-			HoleArray[coord.Value] = realPosition1;
+			Array[tileRightPosition] = holePosition;
+			Array[holeRightPosition] = tilePosition;
+			HoleArray[hole.Value] = tilePosition;
 		}
 
 		public override bool IsComplete()
