@@ -71,7 +71,7 @@ namespace GameLogic
                 CellColor[cellCoord].SetActive(GameplayHelper.NotEmptyColor(colorIndex));
                 if (GameplayHelper.NotEmptyColor(colorIndex))
                 {
-                    CellColor[cellCoord].GetComponent<SpriteRenderer>().sprite = ResourceReferenceManager.GetCrystalSpriteName(LevelData.ColorCrystalArray.Get(colorIndex));
+                    CellColor[cellCoord].GetComponent<SpriteRenderer>().sprite = ResourceReferenceManager.GetCrystalSprite(LevelData.ColorCrystalArray.Get(colorIndex));
                 }
             }
         }

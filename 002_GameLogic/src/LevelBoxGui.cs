@@ -202,13 +202,13 @@ namespace GameLogic
 		/// The star count is clamped by the comparisons: 0 or less shows nothing, 3 or more shows
 		/// all three. The puzzle sublevel never shows a ribbon or stars.
 		/// </summary>
-		public void ShowStar(int star, bool skipProcess)
+		public void ShowStar(int starCount, bool skipProcess)
 		{
 			bool isNotPuzzle = LevelNumber.Sublevel != GameplayHelper.PuzzleSubevelIndex;
-			LentaVisible.Set(isNotPuzzle && star > 0);
-			Star1Visible.Set(isNotPuzzle && star >= 1);
-			Star2Visible.Set(isNotPuzzle && star >= 2);
-			Star3Visible.Set(isNotPuzzle && star >= 3);
+			LentaVisible.Set(isNotPuzzle && starCount > 0);
+			Star1Visible.Set(isNotPuzzle && starCount >= 1);
+			Star2Visible.Set(isNotPuzzle && starCount >= 2);
+			Star3Visible.Set(isNotPuzzle && starCount >= 3);
 
 			// Every visible element gets ShowInstantly, even if it was already shown, so the
 			// animators match the state at once.
@@ -317,10 +317,10 @@ namespace GameLogic
 			{
 				if (GameplayHelper.NotEmptyColor(levelData.CellColor[position]))
 				{
-					var _paletteSlot =levelData.ColorCrystalArray[levelData.CellColor[position]];
+					var paletteSlot =levelData.ColorCrystalArray[levelData.CellColor[position]];
 					var pictureColorGui = PictureColorGui.Create(
 							 SpriteReferenceMono,
-							   _paletteSlot,
+							   paletteSlot,
 							   PictureCorner, position);
 					PictureColorGuiList.Add(pictureColorGui);
 				}

@@ -154,11 +154,11 @@ namespace GameLogic
         {
             // The attention mark needs a defined profile before the bonus and item checks are
             // used.
-            var v = StateMachineData.ProfileManager.CurrentProfileRecord.IsDef() && 
+            var attentionVisible = StateMachineData.ProfileManager.CurrentProfileRecord.IsDef() && 
                     (StateMachineData.ProfileManager.ExistBonusToUpgrade() ||
                      StateMachineData.ProfileManager.ExistItemToBuy());
             
-            MainPanelGui.SetAttentionVisible(v);
+            MainPanelGui.SetAttentionVisible(attentionVisible);
         }
 
         private void RefreshGreeting()
@@ -185,16 +185,16 @@ namespace GameLogic
         {
             foreach (var i in SetInfoHelper.ProfileSet)
             {
-                var currentpanel = i == StateMachineData.SettingsManager.CurrentProfileIndex;
+                var selected = i == StateMachineData.SettingsManager.CurrentProfileIndex;
                 var profilerecord = StateMachineData.ProfileManager.ProfileRecord[i];
 
                 if (profilerecord.IsDef())
                 {
-                    ProfilePanelGui.MainProfilePanelGui.SetProfile(i, profilerecord.Profile.PlayerName, currentpanel);
+                    ProfilePanelGui.MainProfilePanelGui.SetProfile(i, profilerecord.Profile.PlayerName, selected);
                 }
                 else
                 {
-                    ProfilePanelGui.MainProfilePanelGui.SetProfile(i, null, currentpanel);
+                    ProfilePanelGui.MainProfilePanelGui.SetProfile(i, null, selected);
                 }
             }
 

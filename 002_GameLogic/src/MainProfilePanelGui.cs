@@ -90,8 +90,7 @@ namespace GameLogic
         /// </summary>
         public void SetProfile(Index1<ProfileSet> index, string name, bool selected)
         {
-            var profileButton = ProfileButton[index];
-            profileButton.Set(name, selected);
+            ProfileButton[index].Set(name, selected);
         }
 
         public void SetEnableOk(bool interactable)

@@ -143,8 +143,8 @@ namespace GameLogic
             {
                 // The offset starts at 0.3 of ShowEmptyShift and eases to zero, while the scale
                 // grows from 0.5 to 1. The shake shift is not applied during this slide.
-                float f = (1 - ShowEmptyAnimator.Progress).Slow() * 0.3f;
-                Vector3 shiftPosition = GridHelper.ToVector3Local(CellCoord.Row + f * ShowEmptyShift.x, CellCoord.Column + f * ShowEmptyShift.y, 0);
+                float shiftFactor = (1 - ShowEmptyAnimator.Progress).Slow() * 0.3f;
+                Vector3 shiftPosition = GridHelper.ToVector3Local(CellCoord.Row + shiftFactor * ShowEmptyShift.x, CellCoord.Column + shiftFactor * ShowEmptyShift.y, 0);
                 float scale = ShowEmptyAnimator.Progress.Interpolate(0.5f, 1);
                 CellEmptyGameObject.transform.localPosition = shiftPosition;
                 CellEmptyGameObject.transform.localScale = RenderHelper.FloatToScale(scale);
@@ -191,8 +191,8 @@ namespace GameLogic
             {
                 // Cells on alternating checkerboard squares spin in opposite directions, one full
                 // turn over the move.
-                int val2 = (CellCoord.Column + CellCoord.Row) % 2 == 1 ? 1 : -1;
-                float angle = BlastMoveAnimator.Progress * 360 * val2;
+                int spinDirection = (CellCoord.Column + CellCoord.Row) % 2 == 1 ? 1 : -1;
+                float angle = BlastMoveAnimator.Progress * 360 * spinDirection;
                 Quaternion rotation = Quaternion.Euler(0, 0, angle);
                 // Impulse makes the scale reach 2 mid-flight and return to 1, and it pushes the
                 // side spread out and back in the same way.
@@ -251,9 +251,8 @@ namespace GameLogic
             // We use several spiral directions, to create some asymmetrical variety
             int direction = Helper.Mod(cellCoord.Row * 3 + cellCoord.Column * 2 + 4, 9) - 4;
 
-            var value = new Vector3(Mathf.Cos(progress * direction * Mathf.PI), Mathf.Sin(progress * direction * Mathf.PI), 0) 
+            return new Vector3(Mathf.Cos(progress * direction * Mathf.PI), Mathf.Sin(progress * direction * Mathf.PI), 0) 
                 * progress.Impulse() * amplitude;
-            return value;
         }
         public static float GetShakeRotation(Index2<LevelGrid> cellCoord, float time)
         {
@@ -309,12 +308,12 @@ namespace GameLogic
         /// Color is stored so CreateTrail can tint a later trail. The immediate OnUpdate with zero
         /// elapse puts transforms in place before the next frame.
         /// </summary>
-        public void SetColor(Index1<PaletteSlot> paletteSlotIndex1, bool animation, bool playSound, Color color)
+        public void SetColor(Index1<PaletteSlot> paletteSlotIndex, bool animation, bool playSound, Color color)
         {
             Color = color;
             State = StateType.Color;
             
-            CellColorGameObject.GetComponent<SpriteRenderer>().sprite = ResourceReferenceManager.GetCrystalSpriteName(paletteSlotIndex1);
+            CellColorGameObject.GetComponent<SpriteRenderer>().sprite = ResourceReferenceManager.GetCrystalSprite(paletteSlotIndex);
 
             if (animation)
                 ShowAnimator.Start();
@@ -363,7 +362,7 @@ namespace GameLogic
         }
 
         // FX *********************************************************************
-        public BlastMoveFxObject BlastMoveColor(Index2<LevelGrid> fromCellCoord, Index1<PaletteSlot> paletteSlotIndex1, Color color, Vector3 blastVector)
+        public BlastMoveFxObject BlastMoveColor(Index2<LevelGrid> fromCellCoord, Index1<PaletteSlot> paletteSlotIndex, Color color, Vector3 blastVector)
         {
             Color = color;
             State = StateType.Color;
@@ -371,7 +370,7 @@ namespace GameLogic
             BlastMoveStartPosition = GridHelper.ToVector3Local(fromCellCoord, 1);
             BlastVector = blastVector;
 
-            CellColorGameObject.GetComponent<SpriteRenderer>().sprite = ResourceReferenceManager.GetCrystalSpriteName(paletteSlotIndex1);
+            CellColorGameObject.GetComponent<SpriteRenderer>().sprite = ResourceReferenceManager.GetCrystalSprite(paletteSlotIndex);
             BlastMoveAnimator.Start();
 
             CellColorGameObject.SetActive(true);

@@ -160,11 +160,11 @@ namespace GameLogic
             this.TotalSpriteRendererList.Add(backgroundSpriteRenderer);
 
             //cross
-            var xn = LevelData.LevelGrid.RowCount / CrossStep;
-            var yn = LevelData.LevelGrid.ColumnCount / CrossStep;
+            var rowBlockCount = LevelData.LevelGrid.RowCount / CrossStep;
+            var columnBlockCount = LevelData.LevelGrid.ColumnCount / CrossStep;
 
-            // xn - 1 inner dividers. For 15 rows there are 2, at row positions 4 and 9.
-            foreach (var i in Helper.Traverse(xn - 1))
+            // rowBlockCount - 1 inner dividers. For 15 rows there are 2, at row positions 4 and 9.
+            foreach (var i in Helper.Traverse(rowBlockCount - 1))
             {
                 var gameObject = RenderHelper.CreateGameObject("Gameplay/CrossHorisontalPref");
                 gameObject.transform.SetParent(MosaicSceneHierarchy.GridGameObject.transform);
@@ -174,7 +174,7 @@ namespace GameLogic
                 var spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
                 this.CrossSpriteRendererList.Add(spriteRenderer);
             }
-            foreach (var i in Helper.Traverse(yn - 1))
+            foreach (var i in Helper.Traverse(columnBlockCount - 1))
             {
                 var gameObject = RenderHelper.CreateGameObject("Gameplay/CrossVerticalPref");
                 gameObject.transform.SetParent(MosaicSceneHierarchy.GridGameObject.transform);
@@ -187,9 +187,9 @@ namespace GameLogic
 
             // At each inner divider crossing this adds a center piece plus a horizontal and a
             // vertical arm. The arm in the last block is stretched by 0.5 to reach the grid edge.
-            foreach (var i in Helper.Traverse(xn - 1))
+            foreach (var i in Helper.Traverse(rowBlockCount - 1))
             {
-                foreach (var j in Helper.Traverse(yn - 1))
+                foreach (var j in Helper.Traverse(columnBlockCount - 1))
                 {
                     {
                         var gameObject = RenderHelper.CreateGameObject("Gameplay/CrossCenterPref");
@@ -206,7 +206,7 @@ namespace GameLogic
                         gameObject.transform.SetParent(MosaicSceneHierarchy.GridGameObject.transform);
                         gameObject.transform.localPosition = GridHelper.ToVector3Local((i + 1) * CrossStep - 1, (j + 1) * CrossStep - 0.5f + 0.5f, 0.1f);
 
-                        if (j == (yn - 2))
+                        if (j == (columnBlockCount - 2))
                         {
                             gameObject.transform.localScale = new Vector3(CrossStep - 0.5f, 1, 1);
                         }
@@ -224,7 +224,7 @@ namespace GameLogic
                         gameObject.transform.SetParent(MosaicSceneHierarchy.GridGameObject.transform);
                         gameObject.transform.localPosition = GridHelper.ToVector3Local((i + 1) * CrossStep - 0.5f + 0.5f, (j + 1) * CrossStep - 1, 0.1f);
 
-                        if (i == (xn - 2))
+                        if (i == (rowBlockCount - 2))
                         {
                             gameObject.transform.localScale = new Vector3(1, CrossStep - 0.5f, 1);
                         }
@@ -313,11 +313,11 @@ namespace GameLogic
             }
             if (this.MosaicEyeController.TotalVersionColor.Changed)
             {
-                var borderColor = this.MosaicEyeController.TotalVersionColor.CurrentValue;
+                var totalColor = this.MosaicEyeController.TotalVersionColor.CurrentValue;
 
                 foreach (var spriteRenderer in this.TotalSpriteRendererList)
                 {
-                    spriteRenderer.color = borderColor;
+                    spriteRenderer.color = totalColor;
                 }
             }
             if (this.MosaicEyeController.BorderVersionColor.Changed)
@@ -454,8 +454,7 @@ namespace GameLogic
         void RefreshCellClear(Index2<LevelGrid> cellCoord)
         {
             //cell
-            var cell = CellRender.Get(cellCoord);
-            cell.SetEmpty();
+            CellRender.Get(cellCoord).SetEmpty();
         }
 
         /// <summary>
@@ -630,8 +629,8 @@ namespace GameLogic
 
                     // The scale is set so that about 18 rows fit. On a 36-row grid the picture
                     // lands at half its starting scale.
-                    var deltaScaleResult = this.CenterStartScale * 18 / LevelProgress.LevelData.LevelGrid.RowCount;
-                    CenterScale.MoveToWithConstTime(deltaScaleResult, 0.5f, Helper.Cos, false);
+                    var phase1Scale = this.CenterStartScale * 18 / LevelProgress.LevelData.LevelGrid.RowCount;
+                    CenterScale.MoveToWithConstTime(phase1Scale, 0.5f, Helper.Cos, false);
                     CenterPosition.MoveWithConstTime(new Vector3(0, 0, 0), 0.5f, Helper.Cos, false);
                     this.MosaicEyeController.BorderVisible.Set(false);
 
@@ -641,8 +640,8 @@ namespace GameLogic
                     const float CenterPositionY = 4.4f;
                     // Phase 2 shrinks the picture so about 7 rows' worth fill the view and raises
                     // it by 4.4 to make room below.
-                    var deltaScaleResult1 = this.CenterStartScale * 7 / LevelProgress.LevelData.LevelGrid.RowCount;
-                    CenterScale.MoveToWithConstTime(deltaScaleResult1, 1f, Helper.Cos, false);
+                    var phase2Scale = this.CenterStartScale * 7 / LevelProgress.LevelData.LevelGrid.RowCount;
+                    CenterScale.MoveToWithConstTime(phase2Scale, 1f, Helper.Cos, false);
                     CenterPosition.MoveWithConstTime(new Vector3(0, CenterPositionY, 0), 1f, Helper.Cos, false);
                     this.MosaicEyeController.BorderVisible.Set(false);
                     break;
@@ -674,9 +673,7 @@ namespace GameLogic
                 this.CellRender.Get(cellCoord).StartGroupCompletionSpecular();
             }
 
-            var waveExplosionFxObject = groupProgressRender.CreateWaveExplosion();
-
-            return waveExplosionFxObject;
+            return groupProgressRender.CreateWaveExplosion();
         }
 
         public void RemoveGroupCompletion(GroupProgress groupProgress)

@@ -27,7 +27,7 @@ namespace GameLogic
 
             Color = new ImageGui(GetChild("Color"));
             Color.SetActive(true);
-            Color.SetSprite(spriteReferenceMono.GetSmallCrystalSpriteName(paletteSlotIndex));
+            Color.SetSprite(spriteReferenceMono.GetSmallCrystalSprite(paletteSlotIndex));
         }
 
         public static PictureColorGui Create(SpriteReferenceMono spriteReferenceMono, Index1<PaletteSlot> paletteSlotIndex, GameObjectGui parent, Index2<LevelGrid> cellCoord)

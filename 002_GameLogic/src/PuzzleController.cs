@@ -114,17 +114,13 @@ namespace GameLogic
             PuzzleCompletedPanelGui.OnUpdate(elapse);
             PuzzleWinPanelGui.OnUpdate(elapse);
 
-            TPuzzleFxController puzzleFxController = FxController;
-            puzzleFxController.OnUpdate(elapse);
+            FxController.OnUpdate(elapse);
 
-            TGridManager gridManager = GridManager;
-            gridManager.OnUpdate(elapse);
+            GridManager.OnUpdate(elapse);
 
-            TPuzzleFxController fxController = FxController;
-            if (!fxController.InProcess())
+            if (!FxController.InProcess())
             {
-                TPuzzleProgress progress = Progress;
-                if (progress.Complete && Enable)
+                if (Progress.Complete && Enable)
                 {
                     Win();
                 }
@@ -183,8 +179,7 @@ namespace GameLogic
         /// </summary>
         public bool OnCheatGui()
         {
-            TPuzzleFxController fxController = FxController;
-            fxController.OnCheatGui(StateMachineData.CheatManager.GetCheatKey(KeyCode.P));
+            FxController.OnCheatGui(StateMachineData.CheatManager.GetCheatKey(KeyCode.P));
             return false;
         }
 
@@ -207,10 +202,8 @@ namespace GameLogic
 
             SoundManager.Instance.Play(SoundType.PuzzleCompleted);
 
-            TPuzzleFxController fxController = FxController;
-            TPuzzleProgress progress = Progress;
             // Starts the fireworks built by the progress once the player taps the completed panel.
-            fxController.Execute(progress.OnCompletePanelClick());
+            FxController.Execute(Progress.OnCompletePanelClick());
         }
     }
 }

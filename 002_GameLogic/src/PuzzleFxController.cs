@@ -14,9 +14,9 @@ namespace GameLogic
         protected readonly TPuzzleGridManager GridManager;
         private readonly System.Random Random = new System.Random();
 
-        protected PuzzleFxController(TPuzzleGridManager puzzle2GridManager)
+        protected PuzzleFxController(TPuzzleGridManager gridManager)
         {
-            GridManager = puzzle2GridManager;
+            GridManager = gridManager;
         }
 
         public override FxProcessRender GetFxProcessRender(FxProcess fxProcess)

@@ -34,7 +34,7 @@ namespace GameLogic
         }
 
         protected abstract IEnumerable<TPuzzleTileRender> TraversePuzzleTile();
-        public abstract void OnUpdate(float a);
+        public abstract void OnUpdate(float elapse);
 
         protected PuzzleGridManager(TPuzzleProgress puzzleProgress)
         {

@@ -11,9 +11,9 @@ namespace GameLogic
         private readonly Array1<PaletteSlot, Sprite> CrystalSprite = new Array1<PaletteSlot, Sprite>(SetInfoHelper.PaletteSlot);
 
         /// <summary>
-        /// The crystal sprite of a palette slot (the sprite itself, not its name).
+        /// The crystal sprite of a palette slot.
         /// </summary>
-        public Sprite GetCrystalSpriteName(Index1<PaletteSlot> paletteSlotIndex)
+        public Sprite GetCrystalSprite(Index1<PaletteSlot> paletteSlotIndex)
         {
             if (CrystalSprite[paletteSlotIndex] == null)
             {

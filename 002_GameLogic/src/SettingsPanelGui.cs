@@ -112,9 +112,9 @@ namespace GameLogic
                 FullscreenCheckbox.SetActive(false);
                 CustomCursorCheckbox.SetActive(false);
 
-                var b = Panel.GetVirtualSize2();
-                b.Y = 1050;
-                Panel.SetSize(b);
+                var size = Panel.GetVirtualSize2();
+                size.Y = 1050;
+                Panel.SetSize(size);
             }
 
             // Panel starts hidden; the caller shows it later.

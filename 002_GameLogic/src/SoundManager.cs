@@ -272,10 +272,10 @@ namespace GameLogic
             AudioClip audioClip = soundInfo.AudioClipList.First();
             // The one-instance flag, not the loop flag, decides whether a second request restarts
             // the existing source instead of adding another.
-            bool loop = soundInfo.OneInstance;
+            bool oneInstance = soundInfo.OneInstance;
             int loopCount = 1;
 
-            if (loop && IsPlaying(type))
+            if (oneInstance && IsPlaying(type))
             {
                 // Returns null when it only restarts, so callers must accept a null source.
                 this.Restart(type);

@@ -40,9 +40,9 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// The small crystal of a palette slot (the sprite itself, not its name).
+        /// The small crystal of a palette slot.
         /// </summary>
-        public Sprite GetSmallCrystalSpriteName(Index1<PaletteSlot> paletteSlotIndex)
+        public Sprite GetSmallCrystalSprite(Index1<PaletteSlot> paletteSlotIndex)
         {
             return GetSprite("SmallCrystal" + Helper.Digit2(paletteSlotIndex.Value));
         }
