@@ -31,8 +31,7 @@ namespace GameLogic {
 		
 		public static AchievementPanelGui Find(DataBaseLib.DataBase dataBase, IStateMachineShowTooltipPanel stateMachine) {
 			var gameObject = RenderHelper.Find("AchievementPanelGui");
-			var gui = new AchievementPanelGui(dataBase, stateMachine, gameObject);
-			return gui;
+			return new AchievementPanelGui(dataBase, stateMachine, gameObject);
 
 		}
 

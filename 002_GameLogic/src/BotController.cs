@@ -39,9 +39,7 @@ namespace GameLogic
 			levelProgress = new LevelProgress(levelData, levelNumber, bonuses, true, gameplayMode, new FakeMosaicProfileManager(), dataBase);
 			var botController = new BotController( levelProgress);
 
-			var levelCheck = separateColor ? botController.AutoCompleteSeparateColor() : botController.AutoComplete();
-
-			return levelCheck;
+			return separateColor ? botController.AutoCompleteSeparateColor() : botController.AutoComplete();
 		}
 
 
@@ -311,18 +309,18 @@ namespace GameLogic
 			return foundCells;
 		}
 
-		private void GenerateBotMove(LineCellInfo lineCellInfo, List<BotMove> botMoveList, int position1, int position2, Index1<LevelColorSlot> colorIndex, ClickMode clickMode)
+		private void GenerateBotMove(LineCellInfo lineCellInfo, List<BotMove> botMoveList, int firstPosition, int lastPosition, Index1<LevelColorSlot> colorIndex, ClickMode clickMode)
 		{
-			// Inclusive range: position1 3 and position2 6 give diff 4, cells 3..6. An empty or
-			// inverted range adds nothing.
-			var diff = position2 - position1 + 1;
+			// Inclusive range: firstPosition 3 and lastPosition 6 give diff 4, cells 3..6. An
+			// empty or inverted range adds nothing.
+			var diff = lastPosition - firstPosition + 1;
 
 			if (diff <= 0)
 			{
 				return;
 			}
 
-			foreach (var gridPos in Enumerable.Range(position1, diff))
+			foreach (var gridPos in Enumerable.Range(firstPosition, diff))
 			{
 				// Known cells get no move, so they are never clicked again.
 				if (lineCellInfo.CellUnknown(gridPos))
@@ -368,11 +366,11 @@ namespace GameLogic
 			{
 				// Every cell the group would cover must be unknown or already this colour, and the
 				// line must still hold the whole group.
-				var notException1 = positionSublist.GetLength() >= currentGroupLength && Helper.Traverse(currentGroupLength).All(i => lineCellInfo.CellUnknown(positionSublist.GetHead(i)) || CompareHelper.IsEqual(lineCellInfo.CellColor(positionSublist.GetHead(i)), colorIndex));
+				var groupFits = positionSublist.GetLength() >= currentGroupLength && Helper.Traverse(currentGroupLength).All(i => lineCellInfo.CellUnknown(positionSublist.GetHead(i)) || CompareHelper.IsEqual(lineCellInfo.CellColor(positionSublist.GetHead(i)), colorIndex));
 				// The cell right after the group must not be this colour, or the group would be
 				// longer; the line end also satisfies this.
-				var notException2 = positionSublist.GetLength() <= currentGroupLength || lineCellInfo.CellUnknown(positionSublist.GetHead(currentGroupLength)) || CompareHelper.NotEqual(lineCellInfo.CellColor(positionSublist.GetHead(currentGroupLength)), colorIndex);
-				if (notException1 && notException2)
+				var groupEndsHere = positionSublist.GetLength() <= currentGroupLength || lineCellInfo.CellUnknown(positionSublist.GetHead(currentGroupLength)) || CompareHelper.NotEqual(lineCellInfo.CellColor(positionSublist.GetHead(currentGroupLength)), colorIndex);
+				if (groupFits && groupEndsHere)
 				{
 					groupPositionController.SetPosition(currentGroup, positionSublist.GetHead(0));
 					// Skipping Count + 1 leaves the gap: a group of 3 at position 2 makes the next

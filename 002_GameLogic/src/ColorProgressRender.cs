@@ -43,27 +43,27 @@ namespace GameLogic
 
         public void OnUpdate(float elapse)
         {
-            foreach (var v in ColumnProgressRender)
+            foreach (var lineProgressRender in ColumnProgressRender)
             {
-                v.OnUpdate(elapse);
+                lineProgressRender.OnUpdate(elapse);
             }
 
-            foreach (var v in RowProgressRender)
+            foreach (var lineProgressRender in RowProgressRender)
             {
-                v.OnUpdate(elapse);
+                lineProgressRender.OnUpdate(elapse);
             }
         }
 
         public void SetVisible(bool visible)
         {
-            foreach (var v in RowProgressRender)
+            foreach (var lineProgressRender in RowProgressRender)
             {
-                v.SetVisible(visible);
+                lineProgressRender.SetVisible(visible);
             }
 
-            foreach (var v in ColumnProgressRender)
+            foreach (var lineProgressRender in ColumnProgressRender)
             {
-                v.SetVisible(visible);
+                lineProgressRender.SetVisible(visible);
             }
         }
 
@@ -84,20 +84,20 @@ namespace GameLogic
         /// </summary>
         public GroupProgressRender Find(GroupProgress groupProgress)
         {
-            foreach (var v in RowProgressRender)
+            foreach (var lineProgressRender in RowProgressRender)
             {
-                var x = v.Find(groupProgress);
-                if (x != null)
+                var groupProgressRender = lineProgressRender.Find(groupProgress);
+                if (groupProgressRender != null)
                 {
-                    return x;
+                    return groupProgressRender;
                 }
             }
-            foreach (var v in ColumnProgressRender)
+            foreach (var lineProgressRender in ColumnProgressRender)
             {
-                var x = v.Find(groupProgress);
-                if (x != null)
+                var groupProgressRender = lineProgressRender.Find(groupProgress);
+                if (groupProgressRender != null)
                 {
-                    return x;
+                    return groupProgressRender;
                 }
             }
             return null;

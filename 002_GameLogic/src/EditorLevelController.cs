@@ -66,8 +66,8 @@ namespace GameLogic
         {
             foreach (var colorSlotIndex in SetInfoHelper.LevelColorSlot)
             {
-                var colorIndex = LevelPair.LevelData.ColorCrystalArray.Get(colorSlotIndex);
-                EditorPanelGui.SetButtonColor(colorSlotIndex, colorIndex);
+                var paletteSlotIndex = LevelPair.LevelData.ColorCrystalArray.Get(colorSlotIndex);
+                EditorPanelGui.SetButtonColor(colorSlotIndex, paletteSlotIndex);
             }
         }
 
@@ -814,12 +814,12 @@ namespace GameLogic
         /// </summary>
         private void MoveColor(int indexDeta)
         {
-            var lowerIndex = EditorPanelGui.SelectedColorButtonIndex;
-            var higherIndex =EditorPanelGui.SelectedColorButtonIndex.Plus(indexDeta);
+            var selectedIndex = EditorPanelGui.SelectedColorButtonIndex;
+            var neighbourIndex =EditorPanelGui.SelectedColorButtonIndex.Plus(indexDeta);
             // The selection is moved before the swap using the index computed from the old
             // selection, so both indices refer to the positions before the move.
             EditorPanelGui.OnColorButtonClick(EditorPanelGui.SelectedColorButtonIndex.Plus(indexDeta));
-            LevelPair.LevelData.SwapColor(lowerIndex, higherIndex);
+            LevelPair.LevelData.SwapColor(selectedIndex, neighbourIndex);
             EditorGridManager.RefreshCells();
             RefreshButtonColor();
         }
@@ -881,9 +881,9 @@ namespace GameLogic
             ColumnCount = LevelPair.LevelData.LevelGrid.ColumnCount.ToString();
             State = StateType.EditLevel;
             RefreshButtonColor();
-            // Slot 0 is selected on entry, which also refreshes the unknown marks and group
-            // counters for it.
-            OnColorButtonClick(new Index1<LevelColorSlot>(0));
+            // The first slot is selected on entry, which also refreshes the unknown marks and
+            // group counters for it.
+            OnColorButtonClick(SetInfoHelper.LevelColorSlot.MinIndex);
             EditorPanelGui.SetActive(true);
             PalettePanelGui.SetActive(false);
         }

@@ -12,25 +12,21 @@ namespace GameLogic {
 		public const float DefaultAspect = ((float)DefaultWidth / DefaultHeight);
 
 		public static Vector2 Vector3ToRealPosition(this Vector3 position, Camera camera) {
-			var screenPosition = camera.WorldToScreenPoint(position);
-			return screenPosition;
+			return camera.WorldToScreenPoint(position);
 		}
 
 
 		public static Vector2 RealPositionToVirtualPosition(this Vector2 position) {
-			var pos =  position * GetRealToVirtualScaleFactor();
-			return pos;
+			return position * GetRealToVirtualScaleFactor();
 		}
 		
 		public static Vector2 VirtualPositionToRealPosition(this Vector2 position) {
-			var pos = position * GetVirtualToRealScaleFactor();
-			return pos;
+			return position * GetVirtualToRealScaleFactor();
 		}
 		
 		
 		public static Vector2 GetMouseRealPosition() {
-			var vector2 = (Vector2)Input.mousePosition;
-			return vector2;
+			return Input.mousePosition;
 		}
 
 		public static Vector2 GetMouseVirtualPosition() {

@@ -39,8 +39,7 @@ namespace GameLogic {
 
 		public static LevelArrowPanelGui Find(IStateMachineShowTooltipPanel stateMachine) {
 			var gameObject = RenderHelper.Find("LevelArrowPanelGui");
-			var gui = new LevelArrowPanelGui(stateMachine, gameObject);
-			return gui;
+			return new LevelArrowPanelGui(stateMachine, gameObject);
 		}
 		
 		public static LevelArrowPanelGui Create(IStateMachineShowTooltipPanel stateMachine, GameObject canvas) {

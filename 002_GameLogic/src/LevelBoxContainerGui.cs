@@ -32,8 +32,7 @@ namespace GameLogic {
 		
 		public static LevelBoxContainerGui Find(ILocalizer localizer, IStateMachineShowTooltipPanel stateMachine) {
 			var gameObject = RenderHelper.Find("LevelBoxContainerGui");
-			var gui = new LevelBoxContainerGui(localizer, stateMachine, gameObject);
-			return gui;
+			return new LevelBoxContainerGui(localizer, stateMachine, gameObject);
 		}
 		
 		public static LevelBoxContainerGui Create(ILocalizer localizer, IStateMachineShowTooltipPanel stateMachine, GameObject canvas) {

@@ -22,7 +22,7 @@ namespace GameLogic
         {
             CurrentCoord = currentCoord;
 
-            SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, 0.5f));
+            SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, PuzzleHelper.LayerTile));
         }
 
         /// <summary>Переместить в другое место</summary>
@@ -65,7 +65,7 @@ namespace GameLogic
             {
                 // When the move ends, the tile snaps back to its resting depth of 0.5 at the
                 // destination cell.
-                SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, 0.5f));
+                SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, PuzzleHelper.LayerTile));
             }
         }
     }

@@ -78,7 +78,7 @@ namespace GameLogic
             //Показ или скрытие выделения плитки
             if (selectedPuzzleTile != null)
             {
-                GridManager.ShowSelection(selectedPuzzleTile, 1);
+                GridManager.ShowSelection(selectedPuzzleTile, PuzzleHelper.LayerTileSelection);
 
             }
             else

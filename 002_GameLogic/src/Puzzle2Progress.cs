@@ -54,7 +54,7 @@ namespace GameLogic
                 PuzzleImageSetInfo1.SelectMany(imageIndex => 
                 StartSettings.MatchCount.Traverse().Select(p => imageIndex))))
             {
-                var coord = list.PeekRandom(random);
+                var coord = list.TakeRandom(random);
                 Array.Set(coord, imageIndex);
                 if(!list.Any())
                 {

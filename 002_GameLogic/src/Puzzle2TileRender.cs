@@ -26,7 +26,7 @@ namespace GameLogic
         {
             ImageIndex1 = imageIndex1;
             RightCoord = rightCoord;
-            CurrentPosition = PuzzleHelper.GetPositionLocal(rightCoord, 0.5f);
+            CurrentPosition = PuzzleHelper.GetPositionLocal(rightCoord, PuzzleHelper.LayerTile);
 
             GameObject = RenderHelper.CreateGameObject("Puzzle/PuzzleTileMemoryPref");
             GameObject.transform.SetParent(puzzleGameObject.transform);

@@ -45,7 +45,7 @@ namespace GameLogic
 
 			if (selectedRotateTile != null)
             {
-                GridManager.ShowSelection(selectedRotateTile, 1);
+                GridManager.ShowSelection(selectedRotateTile, PuzzleHelper.LayerTileSelection);
             }
             else
             {

@@ -24,7 +24,7 @@ namespace GameLogic
 			)
 		{
 			Direction.Set(direction);
-			SetCurrentPosition(PuzzleHelper.GetPositionLocal(rightCoord, 0.5f));
+			SetCurrentPosition(PuzzleHelper.GetPositionLocal(rightCoord, PuzzleHelper.LayerTile));
 		}
 
 		public void Rotate(int change)

@@ -92,7 +92,7 @@ namespace GameLogic
 							SelectedRealPosition = selectedTile.RealPosition;
 							// Selection is shown only on the press frame, and only when no drag is
 							// already running.
-							GridManager.ShowSelection(GridManager.PuzzleTile.Get(rightPosition.Value), 1);
+							GridManager.ShowSelection(GridManager.PuzzleTile.Get(rightPosition.Value), PuzzleHelper.LayerTileSelection);
 						}
 
 				if (Drag)

@@ -33,7 +33,7 @@ namespace GameLogic
 			// The cell index is in the name so that scene objects can be matched to their cells.
 			GameObject.name = string.Format("TileCollider_{0}_{1}", RealPosition.Value1, RealPosition.Value2);
 			// Placed at depth 0, unlike the tiles at 0.5.
-			CurrentPosition = PuzzleHelper.GetPositionLocal(realPosition, 0);
+			CurrentPosition = PuzzleHelper.GetPositionLocal(realPosition, PuzzleHelper.LayerTileCollider);
 			GameObject.transform.localPosition = CurrentPosition;
 			CurrentRotation = Quaternion.identity;
 		}

@@ -33,7 +33,7 @@ namespace GameLogic
 			// after a win.
 			if (isHole)
 			{
-				var position = PuzzleHelper.GetPositionLocal(rightCoord, 0.5f);
+				var position = PuzzleHelper.GetPositionLocal(rightCoord, PuzzleHelper.LayerTile);
 				Position.Set(position);
 				SetCurrentPosition(position);
 				// The second argument appears to set the value at once, so there is no fade when
@@ -42,7 +42,7 @@ namespace GameLogic
 			}
 			else
 			{
-				var position = PuzzleHelper.GetPositionLocal(realPosition, 0.5f);
+				var position = PuzzleHelper.GetPositionLocal(realPosition, PuzzleHelper.LayerTile);
 				Position.Set(position);
 				SetCurrentPosition(position);
 				Visible.Set(true, true);
@@ -69,7 +69,7 @@ namespace GameLogic
 
 		public void MoveTo(Index2<RealCoord> realPosition)
 		{
-			var position = PuzzleHelper.GetPositionLocal(realPosition, 0.5f);
+			var position = PuzzleHelper.GetPositionLocal(realPosition, PuzzleHelper.LayerTile);
 			// The tile glides to the new cell with easing, timed by the given duration argument.
 			Position.MoveWithConstTime(position, 3, step => step.Slow());
 		}

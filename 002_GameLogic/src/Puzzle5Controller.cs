@@ -56,7 +56,7 @@ namespace GameLogic
                     Drag = true;
                     DragRealCoord = Progress.Array.Get(selectedPuzzleTile.RightCoord);
                     DragPosition = GridManager.GetMousePosition(Camera, 0);
-                    GridManager.ShowSelection(selectedPuzzleTile, 1);
+                    GridManager.ShowSelection(selectedPuzzleTile, PuzzleHelper.LayerTileSelection);
                 }
             }
             else if (Drag && !Input.GetMouseButton(0))

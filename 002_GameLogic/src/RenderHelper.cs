@@ -266,8 +266,7 @@ namespace GameLogic
             List<Resolution> checkedList = 
                 (from resolultion in Screen.resolutions.Where(LessOrEqual(aimResolution)) 
                     where GoodResolution(resolultion) select resolultion).ToList();
-            Ref<Resolution> result = checkedList.Select(r => new Ref<Resolution>(r)).Maximize(r => r.Value.width * r.Value.height);
-            return result;
+            return checkedList.Select(r => new Ref<Resolution>(r)).Maximize(r => r.Value.width * r.Value.height);
         }
 
         /// <summary>

@@ -97,13 +97,13 @@ namespace GameLogic
             SplashScreenQuad.GetComponent<Renderer>().material.SetTexture("_MainTex", texture);
             float aspectRatio = texture.width / (float)texture.height;
             float screenAspectRatio = Screen.width / (float) Screen.height;
-            float q = 1;
+            float scale = 1;
             if (screenAspectRatio > aspectRatio)
             {
-                // e.g. a 4:3 image on a 16:9 screen gives q = 1.333.
-                q = screenAspectRatio / aspectRatio;
+                // e.g. a 4:3 image on a 16:9 screen gives scale = 1.333.
+                scale = screenAspectRatio / aspectRatio;
             }
-            SplashScreenQuad.transform.localScale = new Vector3(q * aspectRatio, q, 1);
+            SplashScreenQuad.transform.localScale = new Vector3(scale * aspectRatio, scale, 1);
         }
 
         public override void OnUpdate(float elapse)

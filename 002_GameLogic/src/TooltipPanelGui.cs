@@ -43,8 +43,6 @@ namespace GameLogic
         /// </summary>
         public void OnUpdate(float elapse)
         {
-            var width = Text.GetPreferredWidth();
-
             Visible.OnUpdate(elapse);
             SetCanvasGroupAlpha(Visible.ValueFloat);
 
@@ -98,44 +96,42 @@ namespace GameLogic
         /// </summary>
         private void RefreshSize()
         {
-            var width = Text.GetPreferredWidth();
-
-            Width = width + 200;
+            Width = Text.GetPreferredWidth() + 200;
 
 
-            var s2 = new XVectorDelta2<VirtualScreenSpace>(Width, Height);
+            var size = new XVectorDelta2<VirtualScreenSpace>(Width, Height);
 
-            SetSize(s2);
+            SetSize(size);
 
-            var v2 = LinearSpaceHelper.RealToVirtualMap.Map(Position);
+            var anchor = LinearSpaceHelper.RealToVirtualMap.Map(Position);
 
-            var v3 = new XVector2<VirtualScreenSpace>(LinearSpaceHelper.VirtualScreenSpace.Width / 2, v2.Y + Height / 2);
+            var center = new XVector2<VirtualScreenSpace>(LinearSpaceHelper.VirtualScreenSpace.Width / 2, anchor.Y + Height / 2);
 
-            var l1 = v3 - s2 / 2;
-            var l2 = v3 + s2 / 2;
+            var bottomLeft = center - size / 2;
+            var topRight = center + size / 2;
 
-            if (l1.X > v2.X)
+            if (bottomLeft.X > anchor.X)
             {
-                var minDelta = l1.X - v2.X;
-                v3 += new XVectorDelta2<VirtualScreenSpace>(-minDelta, 0f);
+                var minDelta = bottomLeft.X - anchor.X;
+                center += new XVectorDelta2<VirtualScreenSpace>(-minDelta, 0f);
             }
 
-            if (l2.X < v2.X)
+            if (topRight.X < anchor.X)
             {
-                var minDelta = l2.X - v2.X;
-                v3 += new XVectorDelta2<VirtualScreenSpace>(-minDelta, 0f);
+                var minDelta = topRight.X - anchor.X;
+                center += new XVectorDelta2<VirtualScreenSpace>(-minDelta, 0f);
             }
 
-            if (l2.Y > LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY)
+            if (topRight.Y > LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY)
             {
-                var minDelta = l2.Y - (LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY);
-                v3 += new XVectorDelta2<VirtualScreenSpace>(0f, -minDelta);
+                var minDelta = topRight.Y - (LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY);
+                center += new XVectorDelta2<VirtualScreenSpace>(0f, -minDelta);
             }
 
             Visible.Set(true);
 
 
-            Position = LinearSpaceHelper.RealToVirtualMap.BackMap(v3);
+            Position = LinearSpaceHelper.RealToVirtualMap.BackMap(center);
             SetPosition(Position);
         }
 

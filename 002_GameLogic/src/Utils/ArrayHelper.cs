@@ -14,7 +14,7 @@ namespace Utils {
 		/// <summary>
 		/// Takes a random item out of the list and returns it.
 		/// </summary>
-		public static T PeekRandom<T>(this IList<T> list, Random random) {
+		public static T TakeRandom<T>(this IList<T> list, Random random) {
 			var index = random.Next(list.Count);
 			var item = list[index];
 			list.RemoveAt(index);
