@@ -246,7 +246,7 @@ namespace GameLogic
             {
                 DialoguePanelGui.OnUpdate(elapse);
 
-                if (DialoguePanelGui.Hided())
+                if (DialoguePanelGui.Hidden())
                 {
                     DialoguePanelGui.Destroy();
                     DialoguePanelGui = null;
@@ -262,7 +262,7 @@ namespace GameLogic
             {
                 MessagePanelGui.OnUpdate(elapse);
 
-                if (MessagePanelGui.Hided())
+                if (MessagePanelGui.Hidden())
                 {
                     MessagePanelGui.Destroy();
                     MessagePanelGui = null;

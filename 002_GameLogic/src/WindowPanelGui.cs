@@ -45,10 +45,5 @@ namespace GameLogic
         {
             return !VisibleValue.ValueBool && VisibleValue.IsZero();
         }
-
-        public bool Hided()
-        {
-            return Hidden();
-        }
     }
 }
